@@ -1,0 +1,7 @@
+/// <summary>
+/// Pickup subclass with no extra behaviour.
+/// </summary>
+public class ObstaclePickup : Pickup
+{
+
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+
+using UnityEngine;
+
+/// <summary>
+/// The PlayParticleSystemSequence plays the specified ParticleSystem.
+///
+/// It assumes the GameObject and ParticleSystem components have already
+/// been created and initialised in the Editor.
+/// </summary>
+[AddComponentMenu("Bright Harbor/Sequencer/Manipulators/Particle Systems/Play Particle System")]
+public class PlayParticleSystemSequence : HelloSequence
+{	
+	/// <summary>
+	/// The particle system to play after executing this sequence.
+	/// </summary>
+	public ParticleSystem particleSystemTarget;
+	
+	/// <summary>
+	/// [Overrides HelloSequence] Initializes the sequence, preparing it for usage while playing.
+	/// </summary>
+	protected override void Initialize()
+	{		
+	}
+
+	/// <summary>
+	/// [Overrides HelloSequence] Restores the sequence to its initial state.
+	/// </summary>
+	public override void Rewind()
+	{
+	}
+
+	/// <summary>
+	/// [Overrides HelloSequence] Called before the sequence starts playing. Can be used to initialize previous sequence state.
+	/// </summary>
+	protected override void PreSequence()
+	{	
+	}
+
+	/// <summary>
+	/// [Overrides HelloSequence] Main sequence routine. Use this for implementing custom gameplay or sequence logic.
+	/// </summary>
+	/// <returns>Coroutine.</returns>
+	protected override IEnumerator SequenceRoutine()
+	{
+		// There is no null check, so particleSystemTarget must be assigned in the inspector.
+		particleSystemTarget.Play();
+		
+		// Waits one frame; the sequence does not wait for the particles to finish.
+		yield return null;
+	}
+
+	/// <summary>
+	/// [Overrides HelloSequence] Called after the sequence has finished playing. Can be used to clean up temporary sequence resources.
+	/// </summary>
+	protected override void PostSequence()
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behavior.
+/// </summary>
+public class TopNavigation : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
