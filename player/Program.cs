@@ -9,7 +9,7 @@ static class Program
 {
 	static void Main()
 	{
-		string prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+		string prefs = System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
 		PlayerPrefs.FilePath = string.IsNullOrEmpty(prefs) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "playerprefs.txt") : prefs;
 		Engine.Paced = true;
 		Levels.RegisterAll();
