@@ -39,7 +39,7 @@ public class Go : MonoBehaviour
 	{
 		foreach (AbstractTween tween in mTweens.ToArray())
 		{
-			if (mTweens.Contains(tween) && tween.Advance(Time.deltaTime)) mTweens.Remove(tween);
+			if (mTweens.Contains(tween) && (tween.IsDead() || tween.Advance(Time.deltaTime))) mTweens.Remove(tween);
 		}
 	}
 }
@@ -81,6 +81,11 @@ public abstract class AbstractTween
 	internal abstract void Rewind();
 	internal abstract bool Step(float dt);
 	internal abstract bool HasTarget(object target);
+
+	/// <summary>
+	/// A tween whose target was destroyed is dropped without completing.
+	/// </summary>
+	internal abstract bool IsDead();
 }
 
 public class TweenConfig
@@ -142,7 +147,6 @@ public class Tween : AbstractTween
 	internal override bool Step(float dt)
 	{
 		int count = mConfig.properties.Count;
-		if (count > 0 && mTarget == null) return true;
 		if (mStart == null)
 		{
 			mStart = new Vector3[count];
@@ -162,6 +166,11 @@ public class Tween : AbstractTween
 	internal override bool HasTarget(object target)
 	{
 		return (object)mTarget == target;
+	}
+
+	internal override bool IsDead()
+	{
+		return mConfig.properties.Count > 0 && mTarget == null;
 	}
 
 	Vector3 Get(TweenConfig.Property property)
@@ -233,6 +242,11 @@ public class TweenChain : AbstractTween
 	internal override bool HasTarget(object target)
 	{
 		return mItems.Exists(item => item.HasTarget(target));
+	}
+
+	internal override bool IsDead()
+	{
+		return mItems.Exists(item => item.IsDead());
 	}
 }
 
