@@ -4,8 +4,8 @@ public class Backend : MonoBehaviour
 {
 	public class DatabaseSettings
 	{
-		public 	readonly string key = "ENCRYPTION_KEY_PLACEHOLDER";
-		public 	readonly string iv = "ENCRYPTION_IV_PLACEHOLDER";
+		public 	readonly string key = "DEV_KEY_32_CHARS_NOT_FOR_RELEASE";
+		public 	readonly string iv = "DEV_IV_32_CHARS_NOT_FOR_RELEASE!";
 		public 	readonly string RootURL = "http://backend.example/api/encryptedGateway.php";
 		public	float Timeout = 30.0f;
 	};
