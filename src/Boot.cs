@@ -23,6 +23,6 @@ public class Boot : MonoBehaviour
 		{
 			button.gameObject.SetActive(false);
 		}
-		Application.LoadLevel("Menu");		
+		Application.LoadLevel(DataFactory.SCENE_MAIN);		
 	}
 }

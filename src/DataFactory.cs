@@ -1,4 +1,5 @@
 using UnityEngine;
+using Elrinex_CoopTheGoon.Localization;
 
 /// <summary>
 /// Shared constants and settings used across scenes.

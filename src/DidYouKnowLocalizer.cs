@@ -1,4 +1,5 @@
 using UnityEngine;
+using Elrinex_CoopTheGoon.Localization;
 
 public class DidYouKnowLocalizer : MonoBehaviour 
 {

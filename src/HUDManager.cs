@@ -1,4 +1,5 @@
 using UnityEngine;
+using Elrinex_CoopTheGoon.Localization;
 using System.Collections;
 using System.Collections.Generic;
 
