@@ -68,6 +68,9 @@ public static partial class Levels
 			audioToggle.audioInactiveGameObject = LangChild(toggle, "Off");
 			audioToggle.audioInactiveGameObject.AddComponent<UISprite>().spriteName = "audio_off";
 			toggle.AddComponent<BoxCollider>();
+			HideOnPlatform hide = toggle.AddComponent<HideOnPlatform>();
+			hide.platform = RuntimePlatform.IPhonePlayer;
+			hide.showOnPlatform = false;
 			UIButtonMessage message = toggle.AddComponent<UIButtonMessage>();
 			message.target = toggle;
 			message.functionName = "OnToggle";
