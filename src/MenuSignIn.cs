@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds fields only; it defines no behaviour of its own.
+/// The sign-in form: the login button signs in with the e-mail and password, then goes to main.
 /// </summary>
 public class MenuSignIn : Menu
 {
@@ -11,4 +11,16 @@ public class MenuSignIn : Menu
 	public InputField       password;
 	
 	private GotoMenuDelegate mGotoMain;
+
+	public override void Start()
+	{
+		base.Start();
+
+		buttonLogin.OnClicked = () => User.Instance.LoginUsingEmail(email.text, password.text, success => mGotoMain());
+	}
+
+	public GotoMenuDelegate GotoMainDelegate
+	{
+		set { mGotoMain = value; }
+	}
 }
