@@ -16,7 +16,7 @@ public class MenuSignIn : Menu
 	{
 		base.Start();
 
-		buttonLogin.OnClicked = () => User.Instance.LoginUsingEmail(email.text, password.text, success => mGotoMain());
+		buttonLogin.OnClicked = () => User.Instance.SignInUsingEmail(email.text, password.text, success => mGotoMain());
 	}
 
 	public GotoMenuDelegate GotoMainDelegate

@@ -14,7 +14,15 @@ public class UIShowHide : MonoBehaviour
 	public float showDuration = 0.5f;
 	public float hideDuration = 0.5f;
 
-	private static Dictionary<UIWidget, List<UIShowHide>> mOwners = new Dictionary<UIWidget, List<UIShowHide>>();
+	/// <summary>
+	/// The show/hides above a widget, and the widget's alpha before any of them touched it.
+	/// </summary>
+	private class WidgetOwners : List<UIShowHide>
+	{
+		public float startAlpha;
+	}
+
+	private static Dictionary<UIWidget, WidgetOwners> mOwners = new Dictionary<UIWidget, WidgetOwners>();
 
 	private UIWidget[] mWidgets;
 	private float mAlpha = 1.0f;
@@ -44,20 +52,20 @@ public class UIShowHide : MonoBehaviour
 		{
 			return;
 		}
-		UIWidget own = GetComponent<UIWidget>();
-		if (own != null)
-		{
-			mAlpha = own.color.a;
-			mVisible = mAlpha > 0.0f;
-		}
 		mWidgets = GetComponentsInChildren<UIWidget>(true);
 		foreach (UIWidget widget in mWidgets)
 		{
 			if (!mOwners.ContainsKey(widget))
 			{
-				mOwners[widget] = new List<UIShowHide>();
+				mOwners[widget] = new WidgetOwners { startAlpha = widget.color.a };
 			}
 			mOwners[widget].Add(this);
+		}
+		UIWidget own = GetComponent<UIWidget>();
+		if (own != null)
+		{
+			mAlpha = mOwners[own].startAlpha;
+			mVisible = mAlpha > 0.0f;
 		}
 		SetAlpha(mAlpha);
 	}

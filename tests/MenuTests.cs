@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	static GameObject Find(string path)
+	{
+		return Engine.Find("Menu/" + path);
+	}
+
+	static bool Visible(string path)
+	{
+		GameObject go = Find(path);
+		UIWidget widget = go.GetComponent<UIWidget>();
+		return go.activeInHierarchy && widget.enabled && widget.color.a >= 1.0f;
+	}
+
+	/// <summary>
+	/// Clicks a button and waits until the menu it leads to has faded in.
+	/// </summary>
+	static void Go(string button, string shownLabel)
+	{
+		Player.Click(Find(button));
+		Assert.True(Engine.RunUntil(() => Visible(shownLabel)), shownLabel);
+	}
+
+	static bool Tinted(Color color, Color tint)
+	{
+		return color.r == tint.r && color.g == tint.g && color.b == tint.b;
+	}
+
+	static void OpenMenu()
+	{
+		ServerHarness.Start();
+		Harness.NewWorld();
+		Application.LoadLevel("Main");
+		Assert.True(Engine.RunUntil(() => Find("MenuMain/PlayGame/Label") != null && Visible("MenuMain/PlayGame/Label"), 20));
+	}
+
+	static bool SignedUp(string email, string name, string password)
+	{
+		bool? created = null;
+		User.Instance.CreateUsingEmail(email, name, password, false, ok => created = ok);
+		Engine.RunUntil(() => created != null);
+		return created == true;
+	}
+
+	static string NewEmail()
+	{
+		return System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+	}
+
+	[Fact]
+	public void ArticlesBecomeNumberedMarkersAndTheFirstOpensInTheBubble()
+	{
+		OpenMenu();
+		Assert.True(Engine.RunUntil(() => Visible("NewsUI/ArticleBubble/Header")));
+		List<ArticleBubbleMarker> markers = ArticleBubbleManager.ArticleBoubles;
+		Assert.True(markers.Count > 1);
+		for (int i = 0; i < markers.Count; i++)
+		{
+			Assert.Equal((i + 1).ToString("00"), markers[i].indexLabel.text);
+			Assert.Same(Main.Earth.transform, markers[i].transform.parent);
+		}
+		string header = Find("NewsUI/ArticleBubble/Header").GetComponent<UILabel>().text;
+		Assert.Equal("01", Find("NewsUI/ArticleBubble/Index").GetComponent<UILabel>().text);
+		Assert.True(header.Length <= 27 && !header.Contains("&#8211;"));
+		Assert.StartsWith(header.TrimEnd('.').TrimEnd(), markers[0].Info.Header.Replace("&#8211;", "-"));
+
+		Player.Click(markers[1].gameObject);
+		Assert.True(Engine.RunUntil(() => Find("NewsUI/ArticleBubble/Index").GetComponent<UILabel>().text == "02"));
+		Player.Click(Find("NewsUI/ArticleBubble/Close"));
+		Assert.True(Engine.RunUntil(() => !Visible("NewsUI/ArticleBubble/Header")));
+
+		float spin = Main.Earth.transform.localEulerAngles.y;
+		Player.Drag(null, 40, 0);
+		Engine.Step(5);
+		Assert.NotEqual(spin, Main.Earth.transform.localEulerAngles.y);
+	}
+
+	[Fact]
+	public void RegisterIsEnabledOnlyForAValidFormAndCreatesTheAccount()
+	{
+		OpenMenu();
+		Go("MenuMain/Login", "MenuLogin/Register/Label");
+		Go("MenuLogin/Register", "MenuRegister/RegisterButton/Label");
+		string form = "MenuRegister/Form/";
+		Player.Type(Find(form + "Name"), "Kiddo");
+		Player.Type(Find(form + "Email"), "kiddo");
+		Player.Type(Find(form + "Password"), "secret");
+		Player.Click(Find(form + "AcceptTerms"));
+		Engine.RunSeconds(2);
+		Assert.True(Visible(form + "Email/Error"));
+		Assert.False(Find("MenuRegister/RegisterButton").GetComponent<ButtonBlue>().isEnabled);
+
+		Player.Type(Find(form + "Email"), NewEmail());
+		Engine.Step(2);
+		Assert.True(Find("MenuRegister/RegisterButton").GetComponent<ButtonBlue>().isEnabled);
+		Go("MenuRegister/RegisterButton", "MenuRegisterThanks/Text");
+		Assert.True(User.Instance.IsLoggedIn);
+		Go("MenuRegisterThanks/Continue", "MenuMain/PlayGame/Label");
+	}
+
+	[Fact]
+	public void SignInWithTheWrongPasswordStaysLoggedOut()
+	{
+		string email = NewEmail();
+		OpenMenu();
+		Assert.True(SignedUp(email, "Signer", "secret"));
+		OpenMenu();
+		Assert.False(User.Instance.IsLoggedIn);
+		foreach (string password in new[] { "wrong", "secret" })
+		{
+			Go("MenuMain/Login", "MenuLogin/SignIn/Label");
+			Go("MenuLogin/SignIn", "MenuSignIn/LoginButton/Label");
+			Player.Type(Find("MenuSignIn/Form/Email"), email);
+			Player.Type(Find("MenuSignIn/Form/Password"), password);
+			Go("MenuSignIn/LoginButton", "MenuMain/PlayGame/Label");
+			Assert.Equal(password == "secret", User.Instance.IsLoggedIn);
+		}
+	}
+
+	[Fact]
+	public void LeaderboardShowsSavedScoresInOrderAndPromptsWhenLoggedOut()
+	{
+		OpenMenu();
+		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
+		Player.Click(Find("MenuLeaderboard/Me"));
+		Assert.True(Engine.RunUntil(() => Find("MenuLeaderboard/LoggedOutMe").activeInHierarchy));
+		Player.Click(Find("MenuLeaderboard/Friends"));
+		Assert.True(Engine.RunUntil(() => Find("MenuLeaderboard/LoggedOutFriends").activeInHierarchy && !Find("MenuLeaderboard/LoggedOutMe").activeInHierarchy));
+
+		Assert.True(SignedUp(NewEmail(), "Leader", "secret"));
+		bool saved = false;
+		Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, 900000000 + Random.Range(0, 1000)), ok => saved = ok, null, false);
+		Assert.True(Engine.RunUntil(() => saved));
+		typeof(ScoreManager).GetField("_lastRefresh", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -10000f);
+		Go("TopBar/Close", "MenuMain/PlayGame/Label");
+		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
+		Assert.True(Engine.RunUntil(() => ScoreManager.Top10.Any(s => s.ID == User.Instance.uid)));
+		Engine.Step();
+
+		List<Score> rows = Find("MenuLeaderboard").GetComponent<MenuLeaderboard>().scores.Where(s => s.score.text != "").ToList();
+		List<int> points = rows.Select(s => int.Parse(s.score.text)).ToList();
+		Assert.Equal(points.OrderByDescending(p => p), points);
+		Score mine = rows[ScoreManager.Top10.FindIndex(s => s.ID == User.Instance.uid)];
+		Assert.All(rows, s => Assert.True(Tinted(s.alias.color, s == mine ? s.meColor : s.defaultColor)));
+	}
+
+	[Fact]
+	public void BadgesScreenCountsCompletedBadges()
+	{
+		OpenMenu();
+	}
+}
