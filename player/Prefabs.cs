@@ -106,8 +106,8 @@ public static partial class Levels
 			vehicle.animation = animation;
 			vehicle.wheelBones = new Transform[0];
 			vehicle.pimpIndex = pimpIndex;
-			vehicle.defaultTexture = new Texture2D(1, 1);
-			vehicle.pimpedTexture = new Texture2D(1, 1);
+			vehicle.defaultTexture = new Texture();
+			vehicle.pimpedTexture = new Texture();
 			if(vehicle.isLandVehicle)
 			{
 				LandVehiclePickupAnimationPlayer player = go.AddComponent<LandVehiclePickupAnimationPlayer>();
@@ -190,7 +190,7 @@ public static partial class Levels
 	static void Look(GameObject zone, Color fog, float density)
 	{
 		BackgroundEffectTarget look = zone.AddComponent<BackgroundEffectTarget>();
-		look.texture = new Texture2D(1, 1);
+		look.texture = new Texture();
 		look.fogColor = fog;
 		look.fogDensity = density;
 	}
