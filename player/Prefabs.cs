@@ -1,12 +1,10 @@
 using System;
 using UnityEngine;
 
-// The prefabs under the paths of EntityIDSubsets.GetResourcePath, with blank art, and the spawn
-// templates of the world's environments.
+// The prefabs under the paths of EntityIDSubsets.GetResourcePath, with blank art.
 public static partial class Levels
 {
 	public const float ChunkLength = 100f;
-	public const float TemplateLength = 50f;
 
 	static partial void RegisterPrefabs()
 	{
@@ -280,92 +278,5 @@ public static partial class Levels
 			model.AddComponent<AutoTransform>();
 			model.AddComponent<SinY>().amount = 0.2f;
 		});
-	}
-
-	/// <summary>
-	/// Fills the builder's environments: the highway to start, the sea, and the four land areas,
-	/// with spawn templates (children of the builder) whose spots sit in the lanes or by the road.
-	/// </summary>
-	public static void LayOutEnvironments(WorldBuilder builder, Lanes lanes)
-	{
-		GameObject root = Node("SpawnTemplates", builder.gameObject, 0, 0, 0);
-		float left = lanes[0], middle = lanes[lanes.count / 2], right = lanes[lanes.count - 1];
-		EntityID[] transformers = EntityIDSubsets.transformerIDs;
-		EntityID[] traffic = { EntityID.OnRoadVehicle01, EntityID.OnRoadVehicle02, EntityID.OnRoadVehicle03, EntityID.OnRoadVehicle04, EntityID.OnRoadVehicle05, EntityID.OnRoadVehicle06 };
-		EntityID[] clickups = EntityIDSubsets.clickupIDs;
-		SpawnTemplate[] land =
-		{
-			Template(root, "Land1", Pile(left, 10), Spot(middle, 20, false, transformers), Pile(right, 30)),
-			Template(root, "Land2", Pile(left, 15), Pile(right, 15), Spot(lanes.rightSide + 2, 30, false, clickups),
-				Spot(middle, 45, true, traffic, Override(EntityID.City, EntityID.Ballerina, EntityID.OnRoadVehicle01))),
-			Template(root, "Land3", Pile(middle, 10), Spot(lanes.leftSide - 2, 20, false, clickups), Pile(middle, 25),
-				Spot(right, 35, false, transformers), Pile(middle, 40))
-		};
-		EntityID[] boat = { EntityID.BoatPickup };
-		builder.startEnvironment = Environment(EntityID.Highway, EntityID.HighwayToSea, EntityID.HighwayFromSea, land);
-		builder.seaEnvironment = Environment(EntityID.Sea, EntityID.None, EntityID.None,
-			new SpawnTemplate[] { Template(root, "Sea1", Spot(left, 10, false, boat), Spot(middle, 25, false, boat), Spot(right, 40, false, boat)) });
-		builder.landEnvironments = new Environment[]
-		{
-			Environment(EntityID.Highway, EntityID.HighwayToSea, EntityID.HighwayFromSea, land),
-			Environment(EntityID.SnowyHighway, EntityID.SnowyHighwayToSea, EntityID.SnowyHighwayFromSea, land),
-			Environment(EntityID.Quarry, EntityID.QuarryToSea, EntityID.QuarryFromSea, land),
-			Environment(EntityID.City, EntityID.CityToSea, EntityID.CityFromSea, land)
-		};
-	}
-
-	static Environment Environment(EntityID chunk, EntityID toSea, EntityID fromSea, SpawnTemplate[] templates)
-	{
-		Environment environment = new Environment();
-		environment.chunkIDs = new EntityID[] { chunk };
-		environment.transitionToSeaChunk = toSea;
-		environment.transitionFromSeaChunk = fromSea;
-		environment.spawnTemplates = templates;
-		return environment;
-	}
-
-	static SpawnTemplate Template(GameObject root, string name, params SpawnContainer[] containers)
-	{
-		GameObject go = Node(name, root, 0, 0, 0);
-		SpawnTemplate template = go.AddComponent<SpawnTemplate>();
-		template.length = TemplateLength;
-		template.containers = containers;
-		foreach(SpawnContainer container in containers)
-		{
-			Vector3 position = container.transform.localPosition;
-			container.transform.parent = go.transform;
-			container.transform.localPosition = position;
-		}
-		return template;
-	}
-
-	static SpawnContainer Spot(float x, float z, bool isTraffic, EntityID[] spawns, params SpawnContainer.ChunkOverride[] overrides)
-	{
-		GameObject go = new GameObject("Spot");
-		go.transform.localPosition = new Vector3(x, 0, z);
-		SpawnContainer container = go.AddComponent<SpawnContainer>();
-		container.isTraffic = isTraffic;
-		container.spawns = spawns;
-		container.chunkOverrides = overrides;
-		return container;
-	}
-
-	static SpawnContainer.ChunkOverride Override(EntityID chunkID, params EntityID[] spawns)
-	{
-		SpawnContainer.ChunkOverride chunkOverride = new SpawnContainer.ChunkOverride();
-		chunkOverride.chunkID = chunkID;
-		chunkOverride.spawns = spawns;
-		return chunkOverride;
-	}
-
-	/// <summary>
-	/// A lane obstacle: the pile each land area is known for, matched by its own vehicle.
-	/// </summary>
-	static SpawnContainer Pile(float x, float z)
-	{
-		return Spot(x, z, false, new EntityID[] { EntityID.GarbageTruckPickup },
-			Override(EntityID.SnowyHighway, EntityID.SnowBlowerPickup),
-			Override(EntityID.Quarry, EntityID.BulldozerPickup),
-			Override(EntityID.City, EntityID.GarbageTruckPickup, EntityID.BulldozerPickup));
 	}
 }

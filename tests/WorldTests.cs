@@ -10,46 +10,26 @@ public class WorldTests
 		void OnClickup(Clickup clickup) { taps++; }
 	}
 
-	static WorldBuilder builder;
-	static Transform player;
-
-	// A camera, a resting Game with a pool and lanes, and a WorldBuilder with the prefabs' environments.
-	static void LoadWorld()
+	// The Game level as the player lays it out, before a run starts.
+	static Game LoadGame()
 	{
 		Harness.NewWorld();
-		Application.RegisterLevel("WorldTest", () =>
-		{
-			GameObject camera = new GameObject("Camera");
-			camera.tag = "GameCamera";
-			camera.AddComponent<Camera>();
-			GameObject root = new GameObject("Game");
-			Game game = root.AddComponent<Game>();
-			game.enabled = false;
-			game.pool = new GameObject("Pool").AddComponent<Pool>();
-			game.pool.transform.parent = root.transform;
-			game.vehicleTransformer = root.AddComponent<VehicleTransformer>();
-			game.vehicleTransformer.enabled = false;
-			Lanes lanes = root.AddComponent<Lanes>();
-			player = new GameObject("Player").transform;
-			game.followLane = player.gameObject.AddComponent<FollowLane>();
-			game.followLane.enabled = false;
-			builder = new GameObject("WorldBuilder").AddComponent<WorldBuilder>();
-			builder.transform.parent = root.transform;
-			builder.pool = game.pool;
-			builder.game = game;
-			builder.deformation = new Vector2(20, 10);
-			game.worldBuilder = builder;
-			Levels.LayOutEnvironments(builder, lanes);
-		});
-		Application.LoadLevel("WorldTest");
+		Application.LoadLevel("Game");
 		Engine.Step();
+		return UnityEngine.Object.FindObjectOfType(typeof(Game)) as Game;
+	}
+
+	static Chunk BuildWorld(Game game)
+	{
+		game.worldBuilder.Initialize();
+		Assert.True(Engine.RunUntil(() => game.worldBuilder.ChunkAtDistance(150) != null));
+		return game.worldBuilder.ChunkAtDistance(150);
 	}
 
 	[Fact]
 	public void PoolHandsOutTakesBackAndReusesInstancesWithOnLeavePool()
 	{
-		LoadWorld();
-		Pool pool = UnityEngine.Object.FindObjectOfType(typeof(Pool)) as Pool;
+		Pool pool = LoadGame().pool;
 		pool.WarmupFromResources(1, new[] { "Pickups/GarbageTruckPickup" });
 		Assert.True(Engine.RunUntil(() => pool.transform.childCount == 1));
 		Assert.False(pool.transform.GetChild(0).gameObject.activeSelf);
@@ -57,8 +37,7 @@ public class WorldTests
 		ObstaclePickup first = pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup);
 		Assert.Same(pool.transform.GetChild(0).gameObject, first.gameObject);
 		Assert.True(first.gameObject.activeSelf);
-		ObstaclePickup second = pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup);
-		Assert.NotSame(first, second);
+		Assert.NotSame(first, pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup));
 
 		GameObject effect = first.transform.FindChild("Collected").gameObject;
 		effect.SetActive(true);
@@ -89,40 +68,36 @@ public class WorldTests
 	[Fact]
 	public void ChunksFromThePrefabsCarryTemplatePickupsOnTheirDeformedGround()
 	{
-		LoadWorld();
-		builder.Initialize();
-		Assert.True(Engine.RunUntil(() => builder.ChunkAtDistance(150) != null));
-		Chunk chunk = builder.ChunkAtDistance(150);
+		Game game = LoadGame();
+		Chunk chunk = BuildWorld(game);
 		Assert.Equal(100, chunk.transform.position.z, 3);
-
 		Vector3[] vertices = chunk.GetComponentInChildren<MeshFilter>().mesh.vertices;
 		Vector3 vertex = vertices[vertices.Length / 2];
-		Assert.Equal(builder.GroundAtDistance(100 + vertex.z).y, vertex.y, 3);
+		Assert.NotEqual(0, vertex.y, 3);
+		Assert.Equal(game.worldBuilder.GroundAtDistance(100 + vertex.z).y, vertex.y, 3);
 
 		ChunkChild[] children = chunk.GetComponentsInChildren<ChunkChild>();
 		Assert.NotEmpty(children);
-		bool raised = false;
 		foreach(ChunkChild child in children)
 		{
-			Assert.StartsWith("Land", child.templateName);
+			SpawnTemplate template = Engine.Find(child.templateName).GetComponent<SpawnTemplate>();
 			Vector3 position = child.transform.position;
-			Vector3 ground = builder.GroundAtDistance(position.z);
+			Vector3 ground = game.worldBuilder.GroundAtDistance(position.z);
 			Assert.Equal(ground.y, position.y, 3);
-			Assert.Contains(Math.Round(position.x - ground.x, 2), new[] { -4.5, -1.5, 0, 1.5, 4.5 });
-			raised |= Math.Abs(position.y) > 0.01f;
+			Assert.Contains(template.containers, c => Mathf.Abs(c.transform.localPosition.x - (position.x - ground.x)) < 0.01f
+				&& Mathf.Abs(c.transform.localPosition.z - (position.z - 100) % template.length) < 0.01f);
 		}
-		Assert.True(raised);
 	}
 
 	[Fact]
 	public void TrafficDrivesItsLaneOnTheGroundOnceThePlayerNears()
 	{
-		LoadWorld();
-		builder.Initialize();
-		Assert.True(Engine.RunUntil(() => builder.ChunkAtDistance(150) != null));
-		Chunk chunk = builder.ChunkAtDistance(150);
+		Game game = LoadGame();
+		Chunk chunk = BuildWorld(game);
+		WorldBuilder builder = game.worldBuilder;
 		Perlin perlin = new Perlin(builder.frequency, 1, 1, 2);
-		Traffic traffic = builder.game.pool.GetAsComponent<Traffic>(EntityID.OnRoadVehicle01);
+		Transform player = new GameObject("Near").transform;
+		Traffic traffic = game.pool.GetAsComponent<Traffic>(EntityID.OnRoadVehicle01);
 		traffic.transform.position = chunk.GroundAtDistance(perlin, 120, builder.deformation) + Vector3.right * 1.5f;
 		traffic.Travel(chunk, perlin, builder.deformation, 0, 50, 1.5f, player);
 		Engine.Step(30);
@@ -142,24 +117,24 @@ public class WorldTests
 	[Fact]
 	public void AClickupCountsOneTapPerUseAndTheFireGoesOut()
 	{
-		LoadWorld();
-		Pool pool = builder.game.pool;
-		ClickupListener listener = builder.gameObject.AddComponent<ClickupListener>();
+		Pool pool = LoadGame().pool;
+		GameObject roadside = new GameObject("Roadside");
+		ClickupListener listener = roadside.AddComponent<ClickupListener>();
 		Clickup clickup = pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup);
-		clickup.transform.parent = builder.transform;
+		clickup.transform.parent = roadside.transform;
 		Player.Click(clickup.gameObject);
 		Player.Click(clickup.gameObject);
 		Assert.Equal(1, listener.taps);
 
 		FireTruckTarget target = clickup.GetComponent<FireTruckTarget>();
 		Assert.True(target.fire.isPlaying);
-		target.ShotAtFromPosition(player);
+		target.ShotAtFromPosition(roadside.transform);
 		Engine.RunSeconds(1);
 		Assert.False(target.fire.isPlaying);
 
 		clickup.GetComponent<PooledPrefab>().ReturnToPool();
 		Assert.Same(clickup, pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup));
-		clickup.transform.parent = builder.transform;
+		clickup.transform.parent = roadside.transform;
 		Assert.True(target.fire.isPlaying);
 		Player.Click(clickup.gameObject);
 		Assert.Equal(2, listener.taps);
