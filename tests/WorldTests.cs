@@ -128,7 +128,9 @@ public class WorldTests
 
 		FireTruckTarget target = clickup.GetComponent<FireTruckTarget>();
 		Assert.True(target.fire.isPlaying);
-		target.ShotAtFromPosition(roadside.transform);
+		Transform nozzle = new GameObject("Nozzle").transform;
+		nozzle.position = new Vector3(0, 2, -10);
+		target.ShotAtFromPosition(nozzle);
 		Engine.RunSeconds(1);
 		Assert.False(target.fire.isPlaying);
 
