@@ -1,0 +1,144 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+	class ClickupListener : MonoBehaviour
+	{
+		public int taps;
+		void OnClickup(Clickup clickup) { taps++; }
+	}
+
+	// The Game level as the player lays it out, before a run starts.
+	static Game LoadGame()
+	{
+		Harness.NewWorld();
+		Application.LoadLevel("Game");
+		Engine.Step();
+		return UnityEngine.Object.FindObjectOfType(typeof(Game)) as Game;
+	}
+
+	static Chunk BuildWorld(Game game)
+	{
+		game.worldBuilder.Initialize();
+		Assert.True(Engine.RunUntil(() => game.worldBuilder.ChunkAtDistance(150) != null));
+		return game.worldBuilder.ChunkAtDistance(150);
+	}
+
+	[Fact]
+	public void PoolHandsOutTakesBackAndReusesInstancesWithOnLeavePool()
+	{
+		Pool pool = LoadGame().pool;
+		pool.WarmupFromResources(1, new[] { "Pickups/GarbageTruckPickup" });
+		Assert.True(Engine.RunUntil(() => pool.transform.childCount == 1));
+		Assert.False(pool.transform.GetChild(0).gameObject.activeSelf);
+
+		ObstaclePickup first = pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup);
+		Assert.Same(pool.transform.GetChild(0).gameObject, first.gameObject);
+		Assert.True(first.gameObject.activeSelf);
+		Assert.NotSame(first, pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup));
+
+		GameObject effect = first.transform.FindChild("Collected").gameObject;
+		effect.SetActive(true);
+		first.GetComponent<PooledPrefab>().ReturnToPool();
+		first.GetComponent<PooledPrefab>().ReturnToPool();
+		Assert.False(first.gameObject.activeSelf);
+		Assert.Same(first, pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup));
+		Assert.False(effect.activeSelf);
+		Assert.NotSame(first, pool.GetAsComponent<ObstaclePickup>(EntityID.GarbageTruckPickup));
+	}
+
+	[Fact]
+	public void PerlinIsDeterministicAndBoundedByItsAmplitude()
+	{
+		Perlin a = new Perlin(0.01, 3, 0.5, 4), b = new Perlin(0.01, 3, 0.5, 4);
+		double min = 0, max = 0;
+		for(double x = -2000; x < 2000; x += 3.7)
+		{
+			double value = a.Function(x);
+			Assert.Equal(value, b.Function(x));
+			Assert.InRange(value, -3, 3);
+			min = Math.Min(min, value);
+			max = Math.Max(max, value);
+		}
+		Assert.True(max - min > 2);
+	}
+
+	[Fact]
+	public void ChunksFromThePrefabsCarryTemplatePickupsOnTheirDeformedGround()
+	{
+		Game game = LoadGame();
+		Chunk chunk = BuildWorld(game);
+		Assert.Equal(100, chunk.transform.position.z, 3);
+		Vector3[] vertices = chunk.GetComponentInChildren<MeshFilter>().mesh.vertices;
+		Vector3 vertex = vertices[vertices.Length / 2];
+		Assert.NotEqual(0, vertex.y, 3);
+		Assert.Equal(game.worldBuilder.GroundAtDistance(100 + vertex.z).y, vertex.y, 3);
+
+		ChunkChild[] children = chunk.GetComponentsInChildren<ChunkChild>();
+		Assert.NotEmpty(children);
+		foreach(ChunkChild child in children)
+		{
+			SpawnTemplate template = Engine.Find(child.templateName).GetComponent<SpawnTemplate>();
+			Vector3 position = child.transform.position;
+			Vector3 ground = game.worldBuilder.GroundAtDistance(position.z);
+			Assert.Equal(ground.y, position.y, 3);
+			Assert.Contains(template.containers, c => Mathf.Abs(c.transform.localPosition.x - (position.x - ground.x)) < 0.01f
+				&& Mathf.Abs(c.transform.localPosition.z - (position.z - 100) % template.length) < 0.01f);
+		}
+	}
+
+	[Fact]
+	public void TrafficDrivesItsLaneOnTheGroundOnceThePlayerNears()
+	{
+		Game game = LoadGame();
+		Chunk chunk = BuildWorld(game);
+		WorldBuilder builder = game.worldBuilder;
+		Perlin perlin = new Perlin(builder.frequency, 1, 1, 2);
+		Transform player = new GameObject("Near").transform;
+		Traffic traffic = game.pool.GetAsComponent<Traffic>(EntityID.OnRoadVehicle01);
+		traffic.transform.position = chunk.GroundAtDistance(perlin, 120, builder.deformation) + Vector3.right * 1.5f;
+		traffic.Travel(chunk, perlin, builder.deformation, 0, 50, 1.5f, player);
+		Engine.Step(30);
+		Assert.Equal(120, traffic.transform.position.z, 3);
+
+		player.position = new Vector3(0, 0, 60);
+		Engine.Step(30);
+		Vector3 position = traffic.transform.position;
+		Assert.InRange(position.z, 125, 130);
+		Vector3 ground = builder.GroundAtDistance(position.z);
+		Assert.Equal(ground.x + 1.5f, position.x, 3);
+		Assert.Equal(ground.y, position.y, 3);
+		Engine.RunSeconds(5);
+		Assert.Equal(150, traffic.transform.position.z, 3);
+	}
+
+	[Fact]
+	public void AClickupCountsOneTapPerUseAndTheFireGoesOut()
+	{
+		Pool pool = LoadGame().pool;
+		GameObject roadside = new GameObject("Roadside");
+		ClickupListener listener = roadside.AddComponent<ClickupListener>();
+		Clickup clickup = pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup);
+		clickup.transform.parent = roadside.transform;
+		Player.Click(clickup.gameObject);
+		Player.Click(clickup.gameObject);
+		Assert.Equal(1, listener.taps);
+
+		FireTruckTarget target = clickup.GetComponent<FireTruckTarget>();
+		Assert.True(target.fire.isPlaying);
+		Transform nozzle = new GameObject("Nozzle").transform;
+		nozzle.position = new Vector3(0, 2, -10);
+		target.ShotAtFromPosition(nozzle);
+		Engine.RunSeconds(1);
+		Assert.False(target.fire.isPlaying);
+
+		clickup.GetComponent<PooledPrefab>().ReturnToPool();
+		Assert.Same(clickup, pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup));
+		clickup.transform.parent = roadside.transform;
+		Assert.True(target.fire.isPlaying);
+		Player.Click(clickup.gameObject);
+		Assert.Equal(2, listener.taps);
+	}
+}
