@@ -305,6 +305,7 @@ public class HUDManager : MonoBehaviour
 	IEnumerator FacebookShareRoutine(Dictionary<string, object> facebookParams)
 	{			
 		yield return null;
+		FacebookStandIn.Post(facebookParams["description"] + " " + facebookParams["link"], (posted, reason) => Debug.Log("HUDManager: Facebook share refused: " + reason));
 		               
 	}
 	
@@ -319,6 +320,7 @@ public class HUDManager : MonoBehaviour
 	IEnumerator TwitterShareRoutine(string shareMessage)
 	{
 		yield return null;                            
+		TwitterStandIn.Post(shareMessage, (posted, reason) => Debug.Log("HUDManager: Twitter share refused: " + reason));
 	}
 
 	public void UpdateScoreLabel(int score)

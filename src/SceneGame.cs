@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Root of the game scene. Enable starts the run; showing lifts Main's fade and input blocker,
+/// hiding brings the fade back while the next scene loads.
+/// </summary>
+public class SceneGame : Scene
+{
+	public Game game;
+
+	void Awake()
+	{
+		// Badge progress is read again as saved, each time the game scene loads.
+		BadgeManager.Load();
+	}
+
+	public override void Enable()
+	{
+		game.StartGame();
+	}
+
+	public override void Show(UIShowHideGroup.UIOnShowHideDelegate onDone)
+	{
+		Main.HideFade();
+		Main.BlockInput = false;
+		base.Show(onDone);
+	}
+
+	public override void Hide(UIShowHideGroup.UIOnShowHideDelegate onDone)
+	{
+		Main.ShowFade();
+		base.Hide(onDone);
+	}
+}
