@@ -1,0 +1,144 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+	static GameObject Find(string path)
+	{
+		return Engine.Find(path);
+	}
+
+	static bool Shown(string path)
+	{
+		GameObject go = Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>
+	/// Loads Main and, from it, the game; on a first start the tutorial shows, and its two buttons
+	/// start the run.
+	/// </summary>
+	static Game StartRun(bool spawns = false, Action<Game> beforePlay = null)
+	{
+		Harness.NewWorld();
+		Application.LoadLevelAdditive("Main");
+		Engine.Step(2);
+		Main.LoadGame();
+		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Tutorial01"), 30));
+		Game game = UnityEngine.Object.FindObjectOfType(typeof(Game)) as Game;
+		game.worldBuilder.useSpawnTemplates = spawns;
+		game.godMode = true;
+		if (beforePlay != null) beforePlay(game);
+		Player.Click(Find("Game/HUD/Tutorial01/Next"));
+		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Tutorial02"), 10));
+		Player.Click(Find("Game/HUD/Tutorial02/Play"));
+		Assert.True(Engine.RunUntil(() => game.input.listen && Shown("Game/HUD/Ingame"), 20));
+		return game;
+	}
+
+	/// <summary>
+	/// Puts a pooled pickup on the vehicle's lane a little ahead, as a chunk's spawn would be.
+	/// </summary>
+	static T PlaceAhead<T>(Game game, EntityID id) where T : Component
+	{
+		float z = game.distanceTraveled + 20;
+		Chunk chunk = game.worldBuilder.ChunkAtDistance(z);
+		T pickup = game.pool.GetAsComponent<T>(id);
+		pickup.GetComponent<ChunkChild>().ownerChunk = chunk;
+		pickup.transform.parent = chunk.transform;
+		pickup.transform.position = game.worldBuilder.GroundAtDistance(z) + new Vector3(game.lanes.current, 0, 0);
+		return pickup;
+	}
+
+	[Fact]
+	public void RunBuildsTheWorldFollowsTheLaneAndTurnsOnKeys()
+	{
+		Game game = StartRun(true);
+		Assert.Equal(EntityID.Truck, game.activeVehicle.id);
+		Assert.True(Engine.RunUntil(() => game.worldBuilder.GetComponentsInChildren<Pickup>().Length > 0, 20));
+		Assert.True(game.worldBuilder.GetComponentsInChildren<Chunk>().Length >= game.worldBuilder.simultaniousChunks);
+		float distance = game.distanceTraveled;
+		Engine.RunSeconds(1);
+		Assert.True(game.distanceTraveled > distance);
+		Assert.Equal(game.distanceTraveled, game.followLane.transform.position.z, 1);
+
+		Player.Key(KeyCode.LeftArrow);
+		Assert.Equal(-game.lanes.width / 2, game.lanes.current);
+		Engine.RunSeconds(1);
+		float x = game.followLane.transform.position.x - game.worldBuilder.GroundAtDistance(game.distanceTraveled).x;
+		Assert.Equal(game.lanes.current, x, 1);
+		Player.Key(KeyCode.LeftArrow);
+		Assert.Equal(-game.lanes.width / 2, game.lanes.current);
+	}
+
+	[Fact]
+	public void MatchScoresTransformerChangesAndTruckMismatchEndsInSummary()
+	{
+		Game game = StartRun(false, g => TransportersSettings.AccumulatedScore = 99990);
+		Engine.RunSeconds(2.5f);
+		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);
+		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.GarbageTruck));
+
+		PlaceAhead<ObstaclePickup>(game, EntityID.GarbageTruckPickup);
+		Assert.True(Engine.RunUntil(() => game.scorekeeper.pickupCounter == 1));
+		int points = game.scorekeeper.currentPoints;
+		Assert.True(points > 0);
+		Assert.Equal(points.ToString("000000"), Find("Game/HUD/Ingame/Score").GetComponent<UILabel>().text);
+
+		game.godMode = false;
+		Engine.RunSeconds(2.5f);
+		PlaceAhead<ObstaclePickup>(game, EntityID.BoatPickup);
+		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.Truck));
+		Engine.RunSeconds(2.5f);
+		PlaceAhead<ObstaclePickup>(game, EntityID.BoatPickup);
+		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Summary"), 20));
+		Assert.Equal(points, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal("New high score!", Find("Game/HUD/Summary/HighScore").GetComponent<UILabel>().text);
+		Assert.Equal(points.ToString("000000"), Find("Game/HUD/Summary/Score").GetComponent<UILabel>().text);
+		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Summary/Progress/Vehicle1/Unlocked")));
+		Assert.False(Shown("Game/HUD/Summary/Progress/Vehicle2/Unlocked"));
+	}
+
+	[Fact]
+	public void SeaTransitionMakesTheBoat()
+	{
+		Game game = StartRun();
+		Assert.True(Engine.RunUntil(() => game.activeVehicle != null && game.activeVehicle.id == EntityID.Boat, 60));
+		Assert.False(game.activeVehicle.isLandVehicle);
+	}
+
+	[Fact]
+	public void PauseStopsGameTime()
+	{
+		Game game = StartRun();
+		Player.Click(Find("Game/HUD/Ingame/Pause"));
+		Assert.True(Shown("Game/HUD/Pause"));
+		float gameTime = game.gameTime;
+		float distance = game.distanceTraveled;
+		Engine.Step(30);
+		Assert.Equal(gameTime, game.gameTime);
+		Assert.Equal(distance, game.distanceTraveled);
+		Player.Click(Find("Game/HUD/Pause/Resume"));
+		Engine.Step(30);
+		Assert.True(game.gameTime > gameTime);
+		Assert.True(Shown("Game/HUD/Ingame"));
+	}
+
+	[Fact]
+	public void CompletedBadgesAreSavedAndShownOneAtATime()
+	{
+		StartRun();
+		BadgeManager.AddProgress(BadgeID.SeaEntered, 1);
+		BadgeManager.AddProgress(BadgeID.CityEntered, 1);
+		Assert.True(BadgeManager.GetCompleted(BadgeID.SeaEntered) && BadgeManager.GetCompleted(BadgeID.CityEntered));
+		Assert.Equal(1, PlayerPrefs.GetInt("BadgeCompletedCityEntered"));
+		UILabel label = Find("Game/HUD/Achievement/Label").GetComponent<UILabel>();
+		Assert.True(Shown("Game/HUD/Achievement"));
+		Assert.Equal("Sea Rookie", label.text);
+		Assert.True(Engine.RunUntil(() => label.text == "City Rookie"));
+		Assert.True(Engine.RunUntil(() => !Shown("Game/HUD/Achievement")));
+		BadgeManager.AddProgress(BadgeID.CityEntered, 1);
+		Assert.False(Shown("Game/HUD/Achievement"));
+	}
+}
