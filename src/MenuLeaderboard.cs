@@ -1,5 +1,4 @@
 using UnityEngine;
-using Elrinex_CoopTheGoon.Localization;
 using System.Collections;
 using System.Collections.Generic;
 using Elrinex_CoopTheGoon.Localization;
