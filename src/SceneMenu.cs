@@ -83,11 +83,13 @@ public class SceneMenu : Scene
 	}
 
 	/// <summary>
-	/// The shown menu fades out first; the next one is shown when it is gone.
+	/// The shown menu and the top bar fade out first; the next menu, with the top bar naming it,
+	/// is shown when they are gone.
 	/// </summary>
 	private void GotoMenu(Menu menu)
 	{
 		mNextMenu = menu;
+		topBar.Hide();
 		if (mCurrentMenu != null)
 		{
 			mCurrentMenu.Hide(ShowNextMenu);
@@ -101,11 +103,7 @@ public class SceneMenu : Scene
 	private void ShowNextMenu()
 	{
 		mCurrentMenu = mNextMenu;
-		if (mCurrentMenu == menuMain)
-		{
-			topBar.Hide();
-		}
-		else
+		if (mCurrentMenu != menuMain)
 		{
 			topBar.label = Globalizer.GetLocalizedPhrase(mCurrentMenu.menuName);
 			topBar.Show();

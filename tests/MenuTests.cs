@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Elrinex_CoopTheGoon.Localization;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +25,7 @@ public class MenuTests
 	static void Go(string button, string shownLabel)
 	{
 		Player.Click(Find(button));
-		Assert.True(Engine.RunUntil(() => Visible(shownLabel)), shownLabel);
+		Assert.True(Engine.RunUntil(() => Visible(shownLabel)), shownLabel + "\n" + Player.Screen());
 	}
 
 	static bool Tinted(Color color, Color tint)
@@ -37,7 +38,8 @@ public class MenuTests
 		ServerHarness.Start();
 		Harness.NewWorld();
 		Application.LoadLevel("Main");
-		Assert.True(Engine.RunUntil(() => Find("MenuMain/PlayGame/Label") != null && Visible("MenuMain/PlayGame/Label"), 20));
+		// Until the scene shows its first menu, every menu is still active.
+		Assert.True(Engine.RunUntil(() => Find("MenuLogin") != null && !Find("MenuLogin").activeInHierarchy && Visible("MenuMain/PlayGame/Label"), 20));
 	}
 
 	static bool SignedUp(string email, string name, string password)
@@ -57,7 +59,7 @@ public class MenuTests
 	public void ArticlesBecomeNumberedMarkersAndTheFirstOpensInTheBubble()
 	{
 		OpenMenu();
-		Assert.True(Engine.RunUntil(() => Visible("NewsUI/ArticleBubble/Header")));
+		Assert.True(Engine.RunUntil(() => Visible("NewsUI/ArticleBubble/Header")), Player.Screen());
 		List<ArticleBubbleMarker> markers = ArticleBubbleManager.ArticleBoubles;
 		Assert.True(markers.Count > 1);
 		for (int i = 0; i < markers.Count; i++)
@@ -154,5 +156,19 @@ public class MenuTests
 	public void BadgesScreenCountsCompletedBadges()
 	{
 		OpenMenu();
+		BadgeID[] done = { BadgeID.CityEntered, BadgeID.TransformToBus, BadgeID.ChangeLanes };
+		foreach (BadgeID id in done)
+		{
+			// As BadgeManager keeps a badge completed in an earlier run.
+			PlayerPrefs.SetInt("BadgeCompleted" + id, 1);
+			Assert.True(BadgeManager.GetCompleted(id));
+		}
+		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
+		Go("MenuLeaderboard/Badges", "MenuBadges/Grid/Count");
+		MenuBadgeHandler grid = Find("MenuBadges/Grid").GetComponent<MenuBadgeHandler>();
+		Assert.Equal("3" + Globalizer.GetLocalizedPhrase("badge_of") + grid.badges.Length + Globalizer.GetLocalizedPhrase("badge_collected"), grid.descLabel.text);
+		Assert.Equal(System.Enum.GetValues(typeof(BadgeID)).Length, grid.badges.Length);
+		Assert.All(grid.badges, b => Assert.True(Tinted(b.badgeSprite.color, done.Contains(b.badgeID) ? grid.completeColor : grid.incompleteColor)));
+		Assert.Equal(Globalizer.GetLocalizedPhrase("MenuBadges"), Find("TopBar/Label").GetComponent<UILabel>().text);
 	}
 }
