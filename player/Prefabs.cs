@@ -4,7 +4,9 @@ using UnityEngine;
 // The prefabs under the paths of EntityIDSubsets.GetResourcePath, with blank art.
 public static partial class Levels
 {
-	public const float ChunkLength = 100f;
+	// Chunks are long enough that removing one every half second (WorldBuilder) keeps up with the
+	// fastest boat.
+	public const float ChunkLength = 250f;
 
 	static partial void RegisterPrefabs()
 	{
@@ -146,12 +148,12 @@ public static partial class Levels
 		RegisterChunk(toSea, false, true, Utils.AnimationCurveType.FadeOut, go =>
 		{
 			Look(Zone(go, "Entry", 5, "OnChunkEntered", "OnChangeBackground"), new Color(0.5f, 0.7f, 0.9f), 0.002f);
-			Zone(go, "Shore", 60, "SwitchToBoat", "OnStartBonusStage");
+			Zone(go, "Shore", ChunkLength * 0.6f, "SwitchToBoat", "OnStartBonusStage");
 		});
 		RegisterChunk(fromSea, false, true, Utils.AnimationCurveType.FadeIn, go =>
 		{
 			Look(Zone(go, "Entry", 5, "OnChunkEntered", "OnChangeBackground"), fog, 0.004f);
-			Zone(go, "Shore", 40, "SwitchToTruck");
+			Zone(go, "Shore", ChunkLength * 0.4f, "SwitchToTruck");
 		});
 	}
 

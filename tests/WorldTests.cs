@@ -22,8 +22,8 @@ public class WorldTests
 	static Chunk BuildWorld(Game game)
 	{
 		game.worldBuilder.Initialize();
-		Assert.True(Engine.RunUntil(() => game.worldBuilder.ChunkAtDistance(150) != null));
-		return game.worldBuilder.ChunkAtDistance(150);
+		Assert.True(Engine.RunUntil(() => game.worldBuilder.ChunkAtDistance(Levels.ChunkLength * 1.5f) != null));
+		return game.worldBuilder.ChunkAtDistance(Levels.ChunkLength * 1.5f);
 	}
 
 	[Fact]
@@ -70,11 +70,12 @@ public class WorldTests
 	{
 		Game game = LoadGame();
 		Chunk chunk = BuildWorld(game);
-		Assert.Equal(100, chunk.transform.position.z, 3);
+		float z = chunk.transform.position.z;
+		Assert.Equal(Levels.ChunkLength, z, 3);
 		Vector3[] vertices = chunk.GetComponentInChildren<MeshFilter>().mesh.vertices;
 		Vector3 vertex = vertices[vertices.Length / 2];
 		Assert.NotEqual(0, vertex.y, 3);
-		Assert.Equal(game.worldBuilder.GroundAtDistance(100 + vertex.z).y, vertex.y, 3);
+		Assert.Equal(game.worldBuilder.GroundAtDistance(z + vertex.z).y, vertex.y, 3);
 
 		ChunkChild[] children = chunk.GetComponentsInChildren<ChunkChild>();
 		Assert.NotEmpty(children);
@@ -85,7 +86,7 @@ public class WorldTests
 			Vector3 ground = game.worldBuilder.GroundAtDistance(position.z);
 			Assert.Equal(ground.y, position.y, 3);
 			Assert.Contains(template.containers, c => Mathf.Abs(c.transform.localPosition.x - (position.x - ground.x)) < 0.01f
-				&& Mathf.Abs(c.transform.localPosition.z - (position.z - 100) % template.length) < 0.01f);
+				&& Mathf.Abs(c.transform.localPosition.z - (position.z - z) % template.length) < 0.01f);
 		}
 	}
 
@@ -98,20 +99,21 @@ public class WorldTests
 		Perlin perlin = new Perlin(builder.frequency, 1, 1, 2);
 		Transform player = new GameObject("Near").transform;
 		Traffic traffic = game.pool.GetAsComponent<Traffic>(EntityID.OnRoadVehicle01);
-		traffic.transform.position = chunk.GroundAtDistance(perlin, 120, builder.deformation) + Vector3.right * 1.5f;
+		float z = chunk.transform.position.z;
+		traffic.transform.position = chunk.GroundAtDistance(perlin, z + 20, builder.deformation) + Vector3.right * 1.5f;
 		traffic.Travel(chunk, perlin, builder.deformation, 0, 50, 1.5f, player);
 		Engine.Step(30);
-		Assert.Equal(120, traffic.transform.position.z, 3);
+		Assert.Equal(z + 20, traffic.transform.position.z, 3);
 
-		player.position = new Vector3(0, 0, 60);
+		player.position = new Vector3(0, 0, z - 40);
 		Engine.Step(30);
 		Vector3 position = traffic.transform.position;
-		Assert.InRange(position.z, 125, 130);
+		Assert.InRange(position.z, z + 25, z + 30);
 		Vector3 ground = builder.GroundAtDistance(position.z);
 		Assert.Equal(ground.x + 1.5f, position.x, 3);
 		Assert.Equal(ground.y, position.y, 3);
 		Engine.RunSeconds(5);
-		Assert.Equal(150, traffic.transform.position.z, 3);
+		Assert.Equal(z + 50, traffic.transform.position.z, 3);
 	}
 
 	[Fact]
