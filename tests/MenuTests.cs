@@ -50,6 +50,14 @@ public class MenuTests
 		return created == true;
 	}
 
+	/// <summary>
+	/// ScoreManager throttles refreshes by the wall clock, across worlds.
+	/// </summary>
+	static void AllowRefresh()
+	{
+		typeof(ScoreManager).GetField("_lastRefresh", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -10000f);
+	}
+
 	static string NewEmail()
 	{
 		return System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
@@ -72,6 +80,7 @@ public class MenuTests
 		Assert.True(header.Length <= 27 && !header.Contains("&#8211;"));
 		Assert.StartsWith(header.TrimEnd('.').TrimEnd(), markers[0].Info.Header.Replace("&#8211;", "-"));
 
+		Assert.Equal("Marker02", markers[1].name);
 		Player.Click(markers[1].gameObject);
 		Assert.True(Engine.RunUntil(() => Find("NewsUI/ArticleBubble/Index").GetComponent<UILabel>().text == "02"));
 		Player.Click(Find("NewsUI/ArticleBubble/Close"));
@@ -139,7 +148,7 @@ public class MenuTests
 		bool saved = false;
 		Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, 900000000 + Random.Range(0, 1000)), ok => saved = ok, null, false);
 		Assert.True(Engine.RunUntil(() => saved));
-		typeof(ScoreManager).GetField("_lastRefresh", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -10000f);
+		AllowRefresh();
 		Go("TopBar/Close", "MenuMain/PlayGame/Label");
 		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
 		Assert.True(Engine.RunUntil(() => ScoreManager.Top10.Any(s => s.ID == User.Instance.uid)));
@@ -150,6 +159,18 @@ public class MenuTests
 		Assert.Equal(points.OrderByDescending(p => p), points);
 		Score mine = rows[ScoreManager.Top10.FindIndex(s => s.ID == User.Instance.uid)];
 		Assert.All(rows, s => Assert.True(Tinted(s.alias.color, s == mine ? s.meColor : s.defaultColor)));
+	}
+
+	[Fact]
+	public void LeaderboardTimeoutShowsTheErrorPopup()
+	{
+		OpenMenu();
+		AllowRefresh();
+		Backend.Instance._databaseSettings.Timeout = 0;
+		Go("MenuMain/Leaderboard", "Popup/Window/Message");
+		Assert.Equal(DataFactory.GENERAL_ERROR_MESSAGE, Find("Popup/Window/Message").GetComponent<UILabel>().text);
+		Player.Click(Find("Popup/Window/OK"));
+		Assert.False(Find("Popup/Window").activeInHierarchy);
 	}
 
 	[Fact]
