@@ -9,14 +9,13 @@ public class BackendTests
 {
 	static int sUsers;
 
-	/// <summary>A fresh world with a Load for the spinner, pointed at the server stand-in.</summary>
+	/// <summary>A fresh world at the Main level (its Load shows the spinner), pointed at the server stand-in.</summary>
 	static void NewWorld()
 	{
-		Harness.NewWorld();
 		ServerHarness.Start();
-		Load load = new GameObject("Load").AddComponent<Load>();
-		load.spinner = new GameObject("Spinner").AddComponent<UISprite>();
-		load.background = new GameObject("Background").AddComponent<UISlicedSprite>();
+		Harness.NewWorld();
+		Application.LoadLevel("Main");
+		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType(typeof(Load)) != null));
 	}
 
 	static string Register(string name)
@@ -64,16 +63,16 @@ public class BackendTests
 	{
 		NewWorld();
 		Register("Ada");
-		Save(900000001);
+		Save(2000000000);
 		Save(5);
 		BackendHighscoreVO best = Ask(new BackendHighscoreTopList(10, null, 1)).Find(r => r.userUID == User.Instance.uid);
-		Assert.Equal(900000001, best.score);
+		Assert.Equal(2000000000, best.score);
 		Assert.Equal("Ada", best.firstname);
 
 		Register("Bob");
-		Save(900000000);
+		Save(1999999999);
 		List<BackendHighscoreVO> around = Ask(new BackendHighscoreUserList(User.Instance.Session, 1, 1));
-		Assert.Equal(900000001, around[0].score);
+		Assert.Equal(2000000000, around[0].score);
 		Assert.Equal(User.Instance.uid, around[1].userUID);
 		Assert.Equal(around[0].position + 1, around[1].position);
 		Assert.Empty(Ask(new BackendHighscoreTopList(10, "nowhere", 1)));

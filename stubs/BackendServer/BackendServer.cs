@@ -86,7 +86,7 @@ public class BackendServer
 				if (request[0] == "POST" && path.EndsWith("/encryptedGateway.php"))
 					answer = Gateway(Encoding.ASCII.GetString(body));
 				else if (request[0] == "GET" && path.EndsWith("/postsAPI.txt"))
-					answer = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(BackendServer).Assembly.Location), "articles.json"));
+					answer = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "articles.json"));
 				else
 				{
 					status = "404 Not Found";
