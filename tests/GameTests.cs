@@ -75,7 +75,11 @@ public class GameTests
 	[Fact]
 	public void MatchScoresTransformerChangesAndTruckMismatchEndsInSummary()
 	{
-		Game game = StartRun(false, g => TransportersSettings.AccumulatedScore = 99990);
+		Game game = StartRun(false, g =>
+		{
+			g.worldBuilder.startEnvironment.chunksBeforeSwitch = 1000;
+			TransportersSettings.AccumulatedScore = 99990;
+		});
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);
 		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.GarbageTruck));
