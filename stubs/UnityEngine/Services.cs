@@ -381,8 +381,8 @@ namespace UnityEngine
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				string name = a.GetName().Name;
-				if ((name == "Game" || name == "UnityEngine") && !a.IsDynamic && a.Location != "")
-					roots.Add(Path.GetDirectoryName(a.Location));
+				if ((name == "Game" || name == "UnityEngine") && !a.IsDynamic)
+					roots.Add(Path.GetDirectoryName(new Uri(a.CodeBase).LocalPath));
 			}
 			foreach (string root in roots)
 			{
