@@ -481,7 +481,7 @@ namespace UnityEngine
 				copy = result;
 				return true;
 			}
-			if (!type.IsSerializable || type.IsAbstract || typeof(Delegate).IsAssignableFrom(type))
+			if (!type.IsSerializable || type.IsAbstract || typeof(Delegate).IsAssignableFrom(type) || type.Assembly == typeof(object).Assembly)
 				return false;
 			copy = Activator.CreateInstance(type, true);
 			CopyFields(value, copy, type, map, depth + 1);
