@@ -1,4 +1,5 @@
 using UnityEngine;
+using Elrinex_CoopTheGoon.Localization;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -305,6 +306,7 @@ public class HUDManager : MonoBehaviour
 	IEnumerator FacebookShareRoutine(Dictionary<string, object> facebookParams)
 	{			
 		yield return null;
+		FacebookStandIn.Post(facebookParams["description"] + " " + facebookParams["link"], (posted, reason) => Debug.Log("HUDManager: Facebook share refused: " + reason));
 		               
 	}
 	
@@ -319,6 +321,7 @@ public class HUDManager : MonoBehaviour
 	IEnumerator TwitterShareRoutine(string shareMessage)
 	{
 		yield return null;                            
+		TwitterStandIn.Post(shareMessage, (posted, reason) => Debug.Log("HUDManager: Twitter share refused: " + reason));
 	}
 
 	public void UpdateScoreLabel(int score)
