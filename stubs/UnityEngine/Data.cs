@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
 		[SerializeField] float mAspect;
 
 		public static Camera current { get { return null; } }
@@ -108,8 +107,6 @@ namespace UnityEngine
 		public void SetMatrix(string propertyName, Matrix4x4 matrix) { mProperties[propertyName] = matrix; }
 		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
 		public void SetFloat(string propertyName, float value) { mProperties[propertyName] = value; }
-		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
-		public void SetColor(string propertyName, Color value) { mProperties[propertyName] = value; }
 	}
 
 	public class Renderer : Component
@@ -151,7 +148,6 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh;
 	}
 
 	public class LineRenderer : Renderer
@@ -167,8 +163,6 @@ namespace UnityEngine
 			get { return (Vector3[])mVertices.Clone(); }
 			set { mVertices = (Vector3[])value.Clone(); }
 		}
-
-		public int vertexCount { get { return mVertices.Length; } }
 
 		public void RecalculateBounds()
 		{
@@ -256,7 +250,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		public WrapMode wrapMode;
 
 		public void SampleAnimation(GameObject go, float time)
 		{
@@ -303,8 +296,6 @@ namespace UnityEngine
 				if (!mStates.TryGetValue(name, out state))
 				{
 					state = new AnimationState { name = name, clip = clip != null && clip.name == name ? clip : null };
-					if (state.clip != null)
-						state.wrapMode = clip.wrapMode;
 					mStates[name] = state;
 				}
 				return state;
@@ -322,17 +313,6 @@ namespace UnityEngine
 				}
 				return false;
 			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState state;
-			return mStates.TryGetValue(name, out state) && state.enabled;
-		}
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			this[newName].clip = clip;
 		}
 
 		public bool Play()
@@ -356,11 +336,6 @@ namespace UnityEngine
 		{
 			foreach (AnimationState state in mStates.Values)
 				StopState(state);
-		}
-
-		public void Stop(string name)
-		{
-			StopState(this[name]);
 		}
 
 		static void StopState(AnimationState state)
@@ -394,41 +369,23 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 
 		public bool isPlaying { get; private set; }
-		public float time { get; set; }
 
 		public void Play()
 		{
 			isPlaying = true;
-			time = 0;
 		}
 
 		public void Stop()
 		{
 			isPlaying = false;
-		}
-
-		void Update()
-		{
-			if (!isPlaying || clip == null || clip.length <= 0)
-				return;
-			time += Time.deltaTime;
-			if (time >= clip.length)
-			{
-				if (loop)
-					time -= clip.length;
-				else
-					isPlaying = false;
-			}
 		}
 	}
 

@@ -153,7 +153,6 @@ namespace UnityEngine
 			set { mGameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }

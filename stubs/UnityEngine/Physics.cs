@@ -46,7 +46,7 @@ namespace UnityEngine
 				for (int j = 0; j < boxes.Count && bodies[a] != null; j++)
 				{
 					BoxCollider b = boxes[j];
-					if (j == i || (bodies[b] != null && j < i) || bodies[a] == bodies[b] || !a.Overlaps(b))
+					if (j == i || (bodies[b] != null && j < i) || bodies[a] == bodies[b] || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b))
 						continue;
 					string key = Mathf.Min(a.mId, b.mId) + ":" + Mathf.Max(a.mId, b.mId);
 					now.Add(key);
@@ -90,7 +90,5 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic;
-		public bool useGravity = true;
 	}
 }

@@ -67,20 +67,9 @@ namespace UnityEngine
 		LeftArrow = 276
 	}
 
-	public enum TouchPhase
-	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
-	}
-
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
+		public Vector2 position;
 	}
 
 	public static class Input
@@ -91,7 +80,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return sMouse; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
 
 		public static void SetKey(KeyCode key)
 		{
@@ -105,10 +93,8 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return sKeys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return sKeys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sHeld && !sWasHeld; }
 		public static bool GetMouseButton(int button) { return button == 0 && sHeld; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !sHeld && sWasHeld; }
 
 		internal static void BeginFrame()
 		{
@@ -171,12 +157,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return sValues.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			sValues.Remove(key);
-			Save();
-		}
 
 		public static void DeleteAll()
 		{
@@ -260,8 +240,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isLoadingLevel { get { return sLoads.Count > 0; } }
 		public static string loadedLevelName { get { return sLoadedLevelName; } }
-		public static int loadedLevel { get { return sLevelNames.IndexOf(sLoadedLevelName); } }
-		public static int levelCount { get { return sLevelNames.Count; } }
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static void RegisterLevel(string name, Action build)
@@ -327,7 +305,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public static class Resources
@@ -361,18 +338,7 @@ namespace UnityEngine
 			string file = FindFile(path);
 			if (file == null)
 				return null;
-			return new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
-		}
-
-		public static Object Load(string path, Type type)
-		{
-			Object found = Load(path);
-			return type.IsInstanceOfType(found) ? found : null;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
+			return new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) };
 		}
 
 		static string FindFile(string path)

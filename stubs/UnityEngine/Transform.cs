@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Vector3 mLocalPosition;
@@ -22,29 +16,20 @@ namespace UnityEngine
 		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
 		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 		public int childCount { get { return mChildren.Count; } }
-		public Transform root { get { return mParent == null ? this : mParent.root; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Transform parent
 		{
 			get { return mParent; }
-			set { SetParent(value); }
-		}
-
-		public void SetParent(Transform newParent, bool worldPositionStays = true)
-		{
-			Vector3 p = position, s = lossyScale;
-			Quaternion r = rotation;
-			Attach(newParent);
-			if (worldPositionStays)
+			set
 			{
+				Vector3 p = position, s = lossyScale;
+				Quaternion r = rotation;
+				Attach(value);
 				position = p;
 				rotation = r;
 				mLocalScale = mParent == null ? s : Divide(s, mParent.lossyScale);
+				Engine.Refresh(mGameObject);
 			}
-			Engine.Refresh(mGameObject);
 		}
 
 		internal void Attach(Transform newParent)
@@ -110,44 +95,19 @@ namespace UnityEngine
 			return Divide(Quaternion.Inverse(mLocalRotation) * (point - mLocalPosition), mLocalScale);
 		}
 
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
 		static Vector3 Divide(Vector3 v, Vector3 s)
 		{
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
 
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 eulerAngles)
 		{
-			if (relativeTo == Space.Self)
-				mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles);
-			else
-				rotation = Quaternion.Euler(eulerAngles) * rotation;
+			mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles);
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 direction = worldPosition - position;
-			if (direction != Vector3.zero)
-				rotation = Quaternion.LookRotation(direction);
+			Rotate(new Vector3(xAngle, yAngle, zAngle));
 		}
 
 		public Transform GetChild(int index)
@@ -170,16 +130,6 @@ namespace UnityEngine
 		public Transform FindChild(string name)
 		{
 			return Find(name);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.mParent)
-			{
-				if (t == parent)
-					return true;
-			}
-			return false;
 		}
 
 		public IEnumerator GetEnumerator()

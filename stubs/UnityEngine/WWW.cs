@@ -12,19 +12,16 @@ namespace UnityEngine
 		string mError;
 		byte[] mBytes = new byte[0];
 
-		public string url { get; private set; }
-
 		public WWW(string url) : this(url, null)
 		{
 		}
 
 		public WWW(string url, byte[] postData)
 		{
-			this.url = url;
-			new Thread(() => Run(postData)) { IsBackground = true }.Start();
+			new Thread(() => Run(url, postData)) { IsBackground = true }.Start();
 		}
 
-		void Run(byte[] postData)
+		void Run(string url, byte[] postData)
 		{
 			try
 			{
