@@ -86,14 +86,19 @@ public static class Player
 			go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 	}
 
-	public static void Click(GameObject go)
+	static bool Reachable(GameObject go)
 	{
 		Collider collider = go.GetComponent<Collider>();
-		if (!go.activeInHierarchy || collider == null || !collider.enabled)
-		{
-			Console.WriteLine("not clickable: " + PathOf(go));
+		if (go.activeInHierarchy && collider != null && collider.enabled)
+			return true;
+		Console.WriteLine("not clickable: " + PathOf(go));
+		return false;
+	}
+
+	public static void Click(GameObject go)
+	{
+		if (!Reachable(go))
 			return;
-		}
 		Input.SetMouse(sMouse, true);
 		Send(go, "OnPress", true);
 		Engine.Step();
@@ -128,6 +133,8 @@ public static class Player
 
 	public static void Type(GameObject go, string text)
 	{
+		if (!Reachable(go))
+			return;
 		Send(go, "OnSelect", true);
 		Engine.Step();
 		Send(go, "OnInput", text);
