@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using Elrinex_CoopTheGoon.Localization;
 
 public static partial class Levels
@@ -57,7 +58,7 @@ public static partial class Levels
 		MenuButton(leaderboard, "Badges", "button_badges", leaderboard, "OnBadgesClicked");
 		MenuButton(leaderboard, "Competition", "button_competition", leaderboard, "OnCompetitionPressed");
 		leaderboard.scoresContainer = MenuChild(leaderboard, "Scores").transform;
-		leaderboard.scores = new System.Collections.Generic.List<Score>();
+		leaderboard.scores = new List<Score>();
 		for (int i = 0; i < DataFactory.NUM_SCORE_FIELDS; i++)
 		{
 			Score score = MenuChild(leaderboard.scoresContainer.gameObject, "Score" + i).AddComponent<Score>();

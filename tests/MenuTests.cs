@@ -144,10 +144,14 @@ public class MenuTests
 		Player.Click(Find("MenuLeaderboard/Friends"));
 		Assert.True(Engine.RunUntil(() => Find("MenuLeaderboard/LoggedOutFriends").activeInHierarchy && !Find("MenuLeaderboard/LoggedOutMe").activeInHierarchy));
 
-		Assert.True(SignedUp(NewEmail(), "Leader", "secret"));
-		bool saved = false;
-		Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, 900000000 + Random.Range(0, 1000)), ok => saved = ok, null, false);
-		Assert.True(Engine.RunUntil(() => saved));
+		// Two accounts each save a score; the second, lower one is the user's.
+		foreach (int points in new[] { 950000000, 940000000 })
+		{
+			Assert.True(SignedUp(NewEmail(), "Leader", "secret"));
+			bool saved = false;
+			Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, points), ok => saved = ok, null, false);
+			Assert.True(Engine.RunUntil(() => saved));
+		}
 		AllowRefresh();
 		Go("TopBar/Close", "MenuMain/PlayGame/Label");
 		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
@@ -155,9 +159,11 @@ public class MenuTests
 		Engine.Step();
 
 		List<Score> rows = Find("MenuLeaderboard").GetComponent<MenuLeaderboard>().scores.Where(s => s.score.text != "").ToList();
-		List<int> points = rows.Select(s => int.Parse(s.score.text)).ToList();
-		Assert.Equal(points.OrderByDescending(p => p), points);
+		List<int> shown = rows.Select(s => int.Parse(s.score.text)).ToList();
+		Assert.Equal(shown.OrderByDescending(p => p), shown);
 		Score mine = rows[ScoreManager.Top10.FindIndex(s => s.ID == User.Instance.uid)];
+		Assert.Equal("940000000", mine.score.text);
+		Assert.Contains("950000000", rows.Select(s => s.score.text));
 		Assert.All(rows, s => Assert.True(Tinted(s.alias.color, s == mine ? s.meColor : s.defaultColor)));
 	}
 
