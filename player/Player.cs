@@ -74,7 +74,10 @@ public static class Player
 
 	static GameObject Target(string path)
 	{
-		GameObject go = Engine.Find(path);
+		string[] parts = path.Split('/');
+		GameObject go = Engine.Find(path.Contains("#") ? parts[0] : path);
+		for (int i = 1; go != null && path.Contains("#") && i < parts.Length; i++)
+			go = Child(go.transform, parts[i]);
 		if (go == null)
 			throw new ArgumentException("no object " + path);
 		return go;
@@ -195,10 +198,33 @@ public static class Player
 
 	static string PathOf(GameObject go)
 	{
-		string path = go.name;
+		string path = Segment(go.transform);
 		for (Transform t = go.transform.parent; t != null; t = t.parent)
-			path = t.name + "/" + path;
+			path = Segment(t) + "/" + path;
 		return path;
+	}
+
+	// Same-named siblings after the first are told apart as NAME#2, NAME#3, ...
+	static string Segment(Transform t)
+	{
+		int n = 1;
+		if (t.parent != null)
+			foreach (Transform sibling in t.parent)
+			{
+				if (sibling == t)
+					break;
+				if (sibling.name == t.name)
+					n++;
+			}
+		return n > 1 ? t.name + "#" + n : t.name;
+	}
+
+	static GameObject Child(Transform parent, string segment)
+	{
+		foreach (Transform child in parent)
+			if (Segment(child) == segment)
+				return child.gameObject;
+		return null;
 	}
 
 	class Tee : TextWriter
