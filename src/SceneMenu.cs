@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using Elrinex_CoopTheGoon.Localization;
 
 /// <summary>
@@ -45,19 +44,7 @@ public class SceneMenu : Scene
 		topBar.uiCamera = Main.Camera;
 		newsUI.HideImmediate();
 		Backend.Instance.PerformCached();
-		ArticleBubbleManager.LoadBatch(OnLoadBatch);
-	}
-
-	/// <summary>
-	/// Names each marker after its article's number, so the markers can be told apart.
-	/// </summary>
-	private void OnLoadBatch(List<ArticleBubbleMarker> markers)
-	{
-		foreach (ArticleBubbleMarker marker in markers)
-		{
-			marker.name = "Marker" + marker.Info.Index;
-		}
-		menuMain.OnLoadBatch(markers);
+		ArticleBubbleManager.LoadBatch(menuMain.OnLoadBatch);
 	}
 
 	/// <summary>

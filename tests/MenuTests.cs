@@ -80,7 +80,6 @@ public class MenuTests
 		Assert.True(header.Length <= 27 && !header.Contains("&#8211;"));
 		Assert.StartsWith(header.TrimEnd('.').TrimEnd(), markers[0].Info.Header.Replace("&#8211;", "-"));
 
-		Assert.Equal("Marker02", markers[1].name);
 		Player.Click(markers[1].gameObject);
 		Assert.True(Engine.RunUntil(() => Find("NewsUI/ArticleBubble/Index").GetComponent<UILabel>().text == "02"));
 		Player.Click(Find("NewsUI/ArticleBubble/Close"));
