@@ -50,6 +50,14 @@ public class MenuTests
 		return created == true;
 	}
 
+	/// <summary>
+	/// ScoreManager throttles refreshes by the wall clock, across worlds.
+	/// </summary>
+	static void AllowRefresh()
+	{
+		typeof(ScoreManager).GetField("_lastRefresh", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -10000f);
+	}
+
 	static string NewEmail()
 	{
 		return System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
@@ -135,21 +143,39 @@ public class MenuTests
 		Player.Click(Find("MenuLeaderboard/Friends"));
 		Assert.True(Engine.RunUntil(() => Find("MenuLeaderboard/LoggedOutFriends").activeInHierarchy && !Find("MenuLeaderboard/LoggedOutMe").activeInHierarchy));
 
-		Assert.True(SignedUp(NewEmail(), "Leader", "secret"));
-		bool saved = false;
-		Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, 900000000 + Random.Range(0, 1000)), ok => saved = ok, null, false);
-		Assert.True(Engine.RunUntil(() => saved));
-		typeof(ScoreManager).GetField("_lastRefresh", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -10000f);
+		// Two accounts each save a score; the second, lower one is the user's.
+		foreach (int points in new[] { 950000000, 940000000 })
+		{
+			Assert.True(SignedUp(NewEmail(), "Leader", "secret"));
+			bool saved = false;
+			Backend.Instance.Request<bool>(new BackendHighscoreSave(User.Instance.Session, points), ok => saved = ok, null, false);
+			Assert.True(Engine.RunUntil(() => saved));
+		}
+		AllowRefresh();
 		Go("TopBar/Close", "MenuMain/PlayGame/Label");
 		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
 		Assert.True(Engine.RunUntil(() => ScoreManager.Top10.Any(s => s.ID == User.Instance.uid)));
 		Engine.Step();
 
 		List<Score> rows = Find("MenuLeaderboard").GetComponent<MenuLeaderboard>().scores.Where(s => s.score.text != "").ToList();
-		List<int> points = rows.Select(s => int.Parse(s.score.text)).ToList();
-		Assert.Equal(points.OrderByDescending(p => p), points);
+		List<int> shown = rows.Select(s => int.Parse(s.score.text)).ToList();
+		Assert.Equal(shown.OrderByDescending(p => p), shown);
 		Score mine = rows[ScoreManager.Top10.FindIndex(s => s.ID == User.Instance.uid)];
+		Assert.Equal("940000000", mine.score.text);
+		Assert.Contains("950000000", rows.Select(s => s.score.text));
 		Assert.All(rows, s => Assert.True(Tinted(s.alias.color, s == mine ? s.meColor : s.defaultColor)));
+	}
+
+	[Fact]
+	public void LeaderboardTimeoutShowsTheErrorPopup()
+	{
+		OpenMenu();
+		AllowRefresh();
+		Backend.Instance._databaseSettings.Timeout = 0;
+		Go("MenuMain/Leaderboard", "Popup/Window/Message");
+		Assert.Equal(DataFactory.GENERAL_ERROR_MESSAGE, Find("Popup/Window/Message").GetComponent<UILabel>().text);
+		Player.Click(Find("Popup/Window/OK"));
+		Assert.False(Find("Popup/Window").activeInHierarchy);
 	}
 
 	[Fact]
