@@ -24,6 +24,7 @@ public static partial class Levels
 			Main main = root.AddComponent<Main>();
 			
 			GameObject camera = LangChild(root, "Camera");
+			camera.tag = "MainCamera";
 			main.mainCamera = camera.AddComponent<Camera>();
 			main.inputCamera = camera.AddComponent<UICamera>();
 			camera.AddComponent<CameraController>().theCamera = main.inputCamera;
@@ -54,9 +55,15 @@ public static partial class Levels
 			load.spinner = spinner.AddComponent<UISprite>();
 			load.spinner.spriteName = "spinner";
 			spinner.AddComponent<LoadSpinner>();
+			Animation spin = spinner.AddComponent<Animation>();
+			spin.clip = new AnimationClip { name = "spin", length = 1 };
+			spinner.AddComponent<BaseLoadingIndicator>().targetAnimation = spin;
 			spinner.SetActive(false);
 			GameObject background = LangChild(load.gameObject, "Background");
 			load.background = background.AddComponent<UISlicedSprite>();
+			background.transform.localScale = new Vector3(1024, 768, 1);
+			// SpriteScaler scales by (aspect - 1): 3 keeps the full size on the 4:3 screen.
+			background.AddComponent<SpriteScaler>().scaleMultiplier = 3;
 			background.SetActive(false);
 			
 			GameObject bgm = new GameObject("BGM");

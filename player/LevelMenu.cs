@@ -83,7 +83,23 @@ public static partial class Levels
 		{
 			UISprite sprite = MenuChild(handler.gameObject, ids[i].ToString()).AddComponent<UISprite>();
 			sprite.spriteName = "badge_" + ids[i];
+			sprite.transform.localPosition = new Vector3(i / 12 * 700 + i % 4 * 150, i % 12 / 4 * -150, 0);
 			handler.badges[i] = new MenuBadgeInfo { badgeID = ids[i], badgeSprite = sprite };
+		}
+		// Four pages of twelve, snapped by CenterOnObject; its dot 0 lights only when dragged before the first page.
+		handler.gameObject.AddComponent<BoxCollider>();
+		CenterOnObject pager = handler.gameObject.AddComponent<CenterOnObject>();
+		pager.dragPanel = handler.transform;
+		pager.activeSprites = new GameObject[pager.pages];
+		pager.inactiveSprites = new GameObject[pager.pages];
+		for (int i = 0; i < pager.pages; i++)
+		{
+			GameObject dot = MenuChild(badges, "Dot" + i);
+			dot.transform.localPosition = new Vector3(i * 30 - 60, -500, 0);
+			pager.activeSprites[i] = MenuChild(dot, "On");
+			pager.activeSprites[i].AddComponent<UISprite>().spriteName = "dot_on";
+			pager.inactiveSprites[i] = MenuChild(dot, "Off");
+			pager.inactiveSprites[i].AddComponent<UISprite>().spriteName = "dot_off";
 		}
 
 		GameObject news = MenuChild(root, "NewsUI");
