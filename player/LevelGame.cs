@@ -74,6 +74,7 @@ public static partial class Levels
 			game.friendBillboards.lanes = game.lanes;
 
 			GameHUD(root, game);
+			root.AddComponent<RuntimeTwirlyfier>().material = new Material(Shader.Find("Twirly"));
 		});
 	}
 

@@ -92,6 +92,7 @@ public class SceneComponentsTests
 		Assert.NotEqual(bobbed, model.transform.localPosition);
 		Assert.NotEqual(transformation, Shader.GetGlobalFloat("_Transformation"));
 		Assert.NotNull(dancer.GetComponent<Twirly>());
+		Assert.NotNull(Engine.Find("Game/Background/Back").GetComponent<Twirly>());
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		[SerializeField] float mAspect;
 
-		public static Camera current { get { return null; } }
+		public static Camera current { get; internal set; }
 
 		public static Camera main
 		{

@@ -102,6 +102,7 @@ namespace UnityEngine
 			CallAll("Update");
 			Coroutine.ResumeAll(false);
 			CallAll("LateUpdate");
+			RenderPass();
 			Coroutine.ResumeAll(true);
 			foreach (KeyValuePair<Object, float> entry in sDestroyQueue.ToArray())
 			{
@@ -113,6 +114,24 @@ namespace UnityEngine
 			}
 			sObjects.RemoveAll(go => go.mDestroyed);
 			Application.ProcessLoads();
+		}
+
+		// Nothing is drawn, but each enabled camera still tells the scripts on the renderers it would
+		// draw, with Camera.current set, as Unity does before rendering.
+		static void RenderPass()
+		{
+			foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
+			{
+				if (!camera.enabled)
+					continue;
+				Camera.current = camera;
+				foreach (Renderer renderer in Object.FindObjectsOfType(typeof(Renderer)))
+				{
+					if (renderer.enabled)
+						renderer.SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			Camera.current = null;
 		}
 
 		static List<Behaviour> Behaviours()
