@@ -79,6 +79,10 @@ public class GameTests
 		{
 			g.worldBuilder.startEnvironment.chunksBeforeSwitch = 1000;
 			TransportersSettings.AccumulatedScore = 99990;
+			ServerHarness.Start();
+			bool? registered = null;
+			User.Instance.CreateUsingEmail(Guid.NewGuid().ToString("N") + "@run.example", "Runner", "secret", false, ok => registered = ok);
+			Assert.True(Engine.RunUntil(() => registered == true));
 		});
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);
@@ -102,6 +106,10 @@ public class GameTests
 		Assert.Equal(points.ToString("000000"), Find("Game/HUD/Summary/Score").GetComponent<UILabel>().text);
 		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Summary/Progress/Vehicle1/Unlocked")));
 		Assert.False(Shown("Game/HUD/Summary/Progress/Vehicle2/Unlocked"));
+		// Logged in, the run's score went to the server.
+		System.Collections.Generic.List<BackendHighscoreVO> mine = null;
+		Backend.Instance.Request(new BackendHighscoreUserList(User.Instance.Session, 0, 0), list => mine = list, null, false);
+		Assert.True(Engine.RunUntil(() => mine != null) && mine.Count == 1 && mine[0].score == points);
 	}
 
 	[Fact]
