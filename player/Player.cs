@@ -170,7 +170,7 @@ public static class Player
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 		{
 			if (label.enabled && label.color.a > 0 && !string.IsNullOrEmpty(label.text))
-				text.Append("  ").Append(PathOf(label.gameObject)).Append(": ").Append(label.text.Replace("\n", "\\n")).Append('\n');
+				text.Append("  ").Append(PathOf(label.gameObject)).Append(": ").Append(label.processedText.Replace("\n", "\\n")).Append('\n');
 		}
 		text.Append("clickable:\n");
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
