@@ -173,9 +173,7 @@ public static partial class Levels
 
 	static GameObject MenuChild(GameObject parent, string name)
 	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
+		return LangChild(parent, name);
 	}
 
 	static T MenuHidden<T>(T widget) where T : UIWidget

@@ -74,9 +74,11 @@ public static class Player
 
 	static GameObject Target(string path)
 	{
+		// A path naming a NAME#N sibling is walked a segment at a time; any other is found at once.
+		bool indexed = path.Contains("#");
 		string[] parts = path.Split('/');
-		GameObject go = Engine.Find(path.Contains("#") ? parts[0] : path);
-		for (int i = 1; go != null && path.Contains("#") && i < parts.Length; i++)
+		GameObject go = Engine.Find(indexed ? parts[0] : path);
+		for (int i = 1; go != null && indexed && i < parts.Length; i++)
 			go = Child(go.transform, parts[i]);
 		if (go == null)
 			throw new ArgumentException("no object " + path);

@@ -120,12 +120,13 @@ namespace UnityEngine
 		// draw, with Camera.current set, as Unity does before rendering.
 		static void RenderPass()
 		{
+			Object[] renderers = Object.FindObjectsOfType(typeof(Renderer));
 			foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
 			{
 				if (!camera.enabled)
 					continue;
 				Camera.current = camera;
-				foreach (Renderer renderer in Object.FindObjectsOfType(typeof(Renderer)))
+				foreach (Renderer renderer in renderers)
 				{
 					if (renderer.enabled)
 						renderer.SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
