@@ -21,7 +21,7 @@ public class BackendTests
 	static string Register(string name)
 	{
 		string email = name + (++sUsers) + "." + System.Guid.NewGuid().ToString("N") + "@test.example";
-		Assert.True(Call(done => User.Instance.CreateUsingEmail(email, name, "secret", false, done)));
+		Assert.True(Harness.SignedUp(email, name, "secret"));
 		return email;
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class GameTests
 {
@@ -9,24 +10,13 @@ public class GameTests
 		return Engine.Find(path);
 	}
 
-	static bool Shown(string path)
-	{
-		GameObject go = Find(path);
-		return go != null && go.activeInHierarchy;
-	}
-
 	/// <summary>
 	/// Loads Main and, from it, the game; on a first start the tutorial shows, and its two buttons
 	/// start the run.
 	/// </summary>
 	static Game StartRun(bool spawns = false, Action<Game> beforePlay = null)
 	{
-		Harness.NewWorld();
-		Application.LoadLevelAdditive("Main");
-		Engine.Step(2);
-		Main.LoadGame();
-		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Tutorial01"), 30));
-		Game game = UnityEngine.Object.FindObjectOfType(typeof(Game)) as Game;
+		Game game = StartGameLevel();
 		game.worldBuilder.useSpawnTemplates = spawns;
 		game.godMode = true;
 		if (beforePlay != null) beforePlay(game);
@@ -80,9 +70,7 @@ public class GameTests
 			g.worldBuilder.startEnvironment.chunksBeforeSwitch = 1000;
 			TransportersSettings.AccumulatedScore = 99990;
 			ServerHarness.Start();
-			bool? registered = null;
-			User.Instance.CreateUsingEmail(Guid.NewGuid().ToString("N") + "@run.example", "Runner", "secret", false, ok => registered = ok);
-			Assert.True(Engine.RunUntil(() => registered == true));
+			Assert.True(SignedUp(Guid.NewGuid().ToString("N") + "@run.example", "Runner", "secret"));
 		});
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);

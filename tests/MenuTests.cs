@@ -4,6 +4,7 @@ using System.Reflection;
 using Elrinex_CoopTheGoon.Localization;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class MenuTests
 {
@@ -40,14 +41,6 @@ public class MenuTests
 		Application.LoadLevel("Main");
 		// Until the scene shows its first menu, every menu is still active.
 		Assert.True(Engine.RunUntil(() => Find("MenuLogin") != null && !Find("MenuLogin").activeInHierarchy && Visible("MenuMain/PlayGame/Label"), 20));
-	}
-
-	static bool SignedUp(string email, string name, string password)
-	{
-		bool? created = null;
-		User.Instance.CreateUsingEmail(email, name, password, false, ok => created = ok);
-		Engine.RunUntil(() => created != null);
-		return created == true;
 	}
 
 	/// <summary>

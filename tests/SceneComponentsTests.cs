@@ -2,15 +2,10 @@ using System.IO;
 using Elrinex_CoopTheGoon.Localization;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class SceneComponentsTests
 {
-	static bool Shown(string path)
-	{
-		GameObject go = Engine.Find(path);
-		return go != null && go.activeInHierarchy;
-	}
-
 	static float Angle(float degrees)
 	{
 		return ((degrees % 360) + 540) % 360 - 180;
@@ -61,12 +56,7 @@ public class SceneComponentsTests
 	[Fact]
 	public void GameComponentsActOnTheirPrefabs()
 	{
-		Harness.NewWorld();
-		Application.LoadLevelAdditive("Main");
-		Engine.Step(2);
-		Main.LoadGame();
-		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Tutorial01"), 30));
-		Pool pool = ((Game)Object.FindObjectOfType(typeof(Game))).pool;
+		Pool pool = StartGameLevel().pool;
 
 		Vehicle fireTruck = pool.GetAsComponent<Vehicle>(EntityID.FireTruck);
 		Animation animation = fireTruck.animation;
