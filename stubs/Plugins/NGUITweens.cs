@@ -101,8 +101,7 @@ public class TweenColor : UITweener
 
 	protected override void OnUpdate(float factor)
 	{
-		color = new Color(from.r + (to.r - from.r) * factor, from.g + (to.g - from.g) * factor,
-			from.b + (to.b - from.b) * factor, from.a + (to.a - from.a) * factor);
+		color = Color.Lerp(from, to, factor);
 	}
 
 	/// <summary>
