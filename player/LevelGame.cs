@@ -1,9 +1,8 @@
 using UnityEngine;
+using Elrinex_CoopTheGoon.Localization;
 
 public static partial class Levels
 {
-	static readonly string[] GameVehicleNames = { "Truck", "Garbage truck", "Snow blower", "Boat", "Fire truck", "Bus", "Bulldozer" };
-
 	/// <summary>
 	/// The game scene: the run (Game and what it drives), the camera rig, and the HUD with its
 	/// panels in the order HUDManager brings them in.
@@ -88,13 +87,13 @@ public static partial class Levels
 		GameObject ingame = GamePanel(hud, "Ingame");
 		manager.scoreLabel = GameLabel(ingame, "Score", "000000");
 		manager.scoreLabelFeedback = manager.scoreLabel.gameObject.AddComponent<ScoreLabelFeedback>();
-		LangButton(ingame, "Pause", "Pause", hud, "DoPause");
+		GameButton(ingame, "Pause", "button_pause", hud, "DoPause");
 
 		GameObject pause = GamePanel(hud, "Pause");
-		GameLabel(pause, "Title", "Paused");
-		LangButton(pause, "Resume", "Resume", hud, "DoResume");
-		LangButton(pause, "Menu", "Menu", hud, "DoMenu");
-		LangButton(pause, "Leaderboard", "Leaderboard", hud, "DoLeaderboard");
+		GameLabel(pause, "Title", Globalizer.GetLocalizedPhrase("hud_paused"));
+		GameButton(pause, "Resume", "button_resume", hud, "DoResume");
+		GameButton(pause, "Menu", "button_menu", hud, "DoMenu");
+		GameButton(pause, "Leaderboard", "button_leaderboard", hud, "DoLeaderboard");
 
 		GameObject summary = GamePanel(hud, "Summary");
 		manager.summaryScoreLabel = GameLabel(summary, "Score", "");
@@ -110,22 +109,22 @@ public static partial class Levels
 			manager.badgeInfo[i] = new BadgeInfo { spriteName = "badge" + (i + 1), headerLocalizeString = key + "_header",
 				descriptionLocalizeString = key + "_description", pictureLocalizeString = key + "_picture", minScoreInterval = badgeScores[i] };
 		}
-		LangButton(summary, "Restart", "Play again", hud, "DoRestart");
-		LangButton(summary, "Menu", "Menu", hud, "DoMenu");
-		LangButton(summary, "Leaderboard", "Leaderboard", hud, "DoLeaderboard");
-		LangButton(summary, "Facebook", "Share", hud, "DoFacebookShare");
-		LangButton(summary, "Twitter", "Tweet", hud, "DoTwitterShare");
+		GameButton(summary, "Restart", "button_play_again", hud, "DoRestart");
+		GameButton(summary, "Menu", "button_menu", hud, "DoMenu");
+		GameButton(summary, "Leaderboard", "button_leaderboard", hud, "DoLeaderboard");
+		GameButton(summary, "Facebook", "button_share", hud, "DoFacebookShare");
+		GameButton(summary, "Twitter", "button_tweet", hud, "DoTwitterShare");
 		manager.twitterButton = summary.transform.FindChild("Twitter").gameObject;
 
 		GameObject progress = LangChild(summary, "Progress");
 		PimpScoreProgress pimp = manager.pimpScoreProgress = progress.AddComponent<PimpScoreProgress>();
 		pimp.slider = LangChild(progress, "Slider").AddComponent<UISlider>();
 		pimp.strip = LangChild(progress, "Strip").AddComponent<UISprite>();
-		pimp.vehicleGraphics = new Transform[GameVehicleNames.Length];
-		for (int i = 0; i < GameVehicleNames.Length; i++)
+		pimp.vehicleGraphics = new Transform[EntityIDSubsets.vehicleIDs.Length];
+		for (int i = 0; i < EntityIDSubsets.vehicleIDs.Length; i++)
 		{
 			GameObject graphic = LangChild(progress, "Vehicle" + (i + 1));
-			GameObject unlocked = GameLabel(graphic, "Unlocked", GameVehicleNames[i] + " unlocked").gameObject;
+			GameObject unlocked = GameLabel(graphic, "Unlocked", Globalizer.GetLocalizedPhrase("unlocked_" + EntityIDSubsets.vehicleIDs[i])).gameObject;
 			unlocked.SetActive(false);
 			ActivateObjectsSequence sequence = LangChild(graphic, "Sequence").AddComponent<ActivateObjectsSequence>();
 			sequence.objectsToActivate = new GameObject[] { unlocked };
@@ -134,15 +133,15 @@ public static partial class Levels
 		}
 
 		GameObject loading = GamePanel(hud, "Loading");
-		GameLabel(loading, "Text", "Loading...");
+		GameLabel(loading, "Text", Globalizer.GetLocalizedPhrase("hud_loading"));
 
 		GameObject tutorial01 = GamePanel(hud, "Tutorial01");
-		GameLabel(tutorial01, "Text", "Swipe or use the arrow keys to change lanes.");
-		LangButton(tutorial01, "Next", "Next", hud, "BringInTutorial02");
+		GameLabel(tutorial01, "Text", Globalizer.GetLocalizedPhrase("tutorial_lanes"));
+		GameButton(tutorial01, "Next", "button_next", hud, "BringInTutorial02");
 
 		GameObject tutorial02 = GamePanel(hud, "Tutorial02");
-		GameLabel(tutorial02, "Text", "Clear obstacles with the matching vehicle; drive through a transformer to change vehicle.");
-		LangButton(tutorial02, "Play", "Play", root, "StartGameFromIntroScreen");
+		GameLabel(tutorial02, "Text", Globalizer.GetLocalizedPhrase("tutorial_vehicles"));
+		GameButton(tutorial02, "Play", "button_play", root, "StartGameFromIntroScreen");
 
 		manager.panelManager.panels = new Panel[]
 		{
@@ -212,6 +211,11 @@ public static partial class Levels
 	static Panel GamePanelOf(GameObject target)
 	{
 		return new Panel { tweenTargets = new GameObject[] { target } };
+	}
+
+	static void GameButton(GameObject parent, string name, string key, GameObject target, string functionName)
+	{
+		LangButton(parent, name, Globalizer.GetLocalizedPhrase(key), target, functionName);
 	}
 
 	static UILabel GameLabel(GameObject parent, string name, string text)

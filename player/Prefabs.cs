@@ -82,6 +82,8 @@ public static partial class Levels
 		Animation animation = go.AddComponent<Animation>();
 		animation.clip = new AnimationClip();
 		animation.clip.name = clipName;
+		animation.clip.length = 1;
+		animation.clip.wrapMode = WrapMode.Loop;
 		return animation;
 	}
 
@@ -94,7 +96,7 @@ public static partial class Levels
 	{
 		Register(id, go =>
 		{
-			Animation animation = go.AddComponent<Animation>();
+			Animation animation = Animated(go, id == EntityID.Boat ? "splash" : "pickup");
 			go.AddComponent<Rigidbody>();
 			Box(go, 1, 2, 3);
 			GameObject body = Node("Body", go, 0, 0, 0);
@@ -107,6 +109,8 @@ public static partial class Levels
 			vehicle.pimpIndex = pimpIndex;
 			vehicle.defaultTexture = new Texture();
 			vehicle.pimpedTexture = new Texture();
+			vehicle.backgroundMusic = new AudioClip();
+			vehicle.backgroundMusic.name = id.ToString();
 			if(vehicle.isLandVehicle)
 			{
 				LandVehiclePickupAnimationPlayer player = go.AddComponent<LandVehiclePickupAnimationPlayer>();

@@ -41,6 +41,11 @@ public class GameTests
 		return pickup;
 	}
 
+	static bool PlaysMusicOf(Vehicle vehicle)
+	{
+		return Array.Exists(Find("Music").GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == vehicle.id.ToString());
+	}
+
 	[Fact]
 	public void RunBuildsTheWorldFollowsTheLaneAndTurnsOnKeys()
 	{
@@ -75,6 +80,7 @@ public class GameTests
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);
 		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.GarbageTruck));
+		Assert.True(PlaysMusicOf(game.activeVehicle));
 
 		PlaceAhead<ObstaclePickup>(game, EntityID.GarbageTruckPickup);
 		Assert.True(Engine.RunUntil(() => game.scorekeeper.pickupCounter == 1));
@@ -106,6 +112,7 @@ public class GameTests
 		Game game = StartRun();
 		Assert.True(Engine.RunUntil(() => game.activeVehicle != null && game.activeVehicle.id == EntityID.Boat, 60));
 		Assert.False(game.activeVehicle.isLandVehicle);
+		Assert.True(PlaysMusicOf(game.activeVehicle));
 	}
 
 	[Fact]

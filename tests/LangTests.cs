@@ -30,6 +30,10 @@ public class LangTests
 		string chinese = ReadPhrases("Chinese")["NewHighScore"];
 		Assert.Equal(chinese, Globalizer.GetLocalizedPhrase("NewHighScore"));
 		Assert.Equal("no_such_key", Globalizer.GetLocalizedPhrase("no_such_key"));
+		// The run's screens are laid out in the chosen language too.
+		Application.LoadLevelAdditive("Game");
+		Engine.Step();
+		Assert.Equal(ReadPhrases("Chinese")["button_next"], Engine.Find("Game/HUD/Tutorial01/Next/Label").GetComponent<UILabel>().text);
 		
 		// The next start reads the language back from PlayerPrefs; without them it is English.
 		Application.LoadLevel("Boot");

@@ -61,8 +61,14 @@ public class SceneComponentsTests
 		Vehicle fireTruck = pool.GetAsComponent<Vehicle>(EntityID.FireTruck);
 		Animation animation = fireTruck.animation;
 		Assert.True(fireTruck.pickupAnimationPlayer is LandVehiclePickupAnimationPlayer && animation["pickup"].enabled && animation["pickup"].layer == 3);
+		// Held on its last frame, the pickup clip is past the retrigger threshold: a pickup rewinds it.
+		fireTruck.pickupAnimationPlayer.Trigger();
+		Assert.Equal(0, animation["pickup"].time);
 		Vehicle boat = pool.GetAsComponent<Vehicle>(EntityID.Boat);
 		Assert.True(boat.pickupAnimationPlayer is BoatPickupAnimationPlayer && boat.animation["splash"].enabled && boat.animation["splash"].speed == 0);
+		boat.pickupAnimationPlayer.Trigger();
+		Engine.Step(6);
+		Assert.True(boat.animation["splash"].normalizedTime > 0.1f);
 		WaterTurret turret = fireTruck.GetComponent<WaterTurret>();
 		GameObject fire = new GameObject("Fire");
 		fire.transform.position = turret.yawBone.position + new Vector3(10, 0, 10);
@@ -73,7 +79,10 @@ public class SceneComponentsTests
 		Transform dancer = pool.GetAsComponent<PooledPrefab>(EntityID.Ballerina).transform.Find("Dancer");
 		GameObject model = pool.GetAsComponent<PooledPrefab>(EntityID.BusTransformer).transform.Find("Model").gameObject;
 		Animation bob = pool.GetAsComponent<PooledPrefab>(EntityID.BoatPickup).transform.Find("Model").GetComponent<Animation>();
+		Animation otherBob = pool.GetAsComponent<PooledPrefab>(EntityID.BoatPickup).transform.Find("Model").GetComponent<Animation>();
 		Engine.Step();
+		// PickupAnimationRandomnessDeluxe starts each pickup's clip at its own point.
+		Assert.NotEqual(bob["bob"].time, otherBob["bob"].time);
 		Vector3 danced = dancer.localPosition, bobbed = model.transform.localPosition;
 		float transformation = Shader.GetGlobalFloat("_Transformation");
 		Engine.Step(5);

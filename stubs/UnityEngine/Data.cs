@@ -250,6 +250,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
+		public WrapMode wrapMode;
 
 		public void SampleAnimation(GameObject go, float time)
 		{
@@ -296,6 +297,7 @@ namespace UnityEngine
 				if (!mStates.TryGetValue(name, out state))
 				{
 					state = new AnimationState { name = name, clip = clip != null && clip.name == name ? clip : null };
+					state.wrapMode = state.clip != null ? state.clip.wrapMode : WrapMode.Default;
 					mStates[name] = state;
 				}
 				return state;
