@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// A roadside pickup that is tapped rather than driven into; the first tap of each use tells the
-/// game through OnClickup.
+/// A roadside pickup that is tapped rather than driven into; each tap tells the game through
+/// OnClickup until the game takes one and sets tapped, which each new use clears.
 /// </summary>
 public class Clickup : Pickup
 {
-	private bool tapped;
+	[HideInInspector]
+	public bool tapped;
 
 	void OnEnable()
 	{
@@ -16,7 +17,6 @@ public class Clickup : Pickup
 	void OnClick()
 	{
 		if(tapped) return;
-		tapped = true;
 		SendMessageUpwards("OnClickup", this, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -40,7 +40,7 @@ public class Game : MonoBehaviour {
 	private float trackedGameTime;
 	public float landToSeaTransformDelay;
 	public float seaToLandTransformDelay;
-	private bool isDead;
+	private bool isDead = true;
 	private float speed;
 	private float speedTarget;
 	private float speedSmoothDampVelocity;
@@ -458,6 +458,7 @@ public class Game : MonoBehaviour {
 		if(activeVehicle.id != clickup.correctVehicle) {
 			return;
 		}
+		clickup.tapped = true;
 		switch(activeVehicle.id) {
 			case EntityID.FireTruck:
 				WaterTurret waterTurret = activeVehicle.GetComponent<WaterTurret>();

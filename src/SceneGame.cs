@@ -29,6 +29,8 @@ public class SceneGame : Scene
 	public override void Hide(UIShowHideGroup.UIOnShowHideDelegate onDone)
 	{
 		Main.ShowFade();
+		// Leaving ends the run: the world stops, so nothing is hit while the next scene loads.
+		game.moveForward = false;
 		base.Hide(onDone);
 	}
 }

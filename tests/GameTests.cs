@@ -116,9 +116,11 @@ public class GameTests
 	}
 
 	[Fact]
-	public void PauseStopsGameTime()
+	public void PauseStopsGameTimeAndLeavingEndsTheRun()
 	{
-		Game game = StartRun();
+		// Badge distance saved by an earlier run carries over into this one.
+		Game game = StartRun(false, g => BadgeManager.SetProgress(BadgeID.StayInLane, 2500));
+		Assert.InRange(BadgeManager.GetProgress(BadgeID.StayInLane), 2500, 2600);
 		Player.Click(Find("Game/HUD/Ingame/Pause"));
 		Assert.True(Shown("Game/HUD/Pause"));
 		float gameTime = game.gameTime;
@@ -130,6 +132,12 @@ public class GameTests
 		Engine.Step(30);
 		Assert.True(game.gameTime > gameTime);
 		Assert.True(Shown("Game/HUD/Ingame"));
+
+		Player.Click(Find("Game/HUD/Ingame/Pause"));
+		Player.Click(Find("Game/HUD/Pause/Menu"));
+		distance = game.distanceTraveled;
+		Engine.RunSeconds(2);
+		Assert.Equal(distance, game.distanceTraveled);
 	}
 
 	[Fact]

@@ -4,12 +4,6 @@ using Xunit;
 
 public class WorldTests
 {
-	class ClickupListener : MonoBehaviour
-	{
-		public int taps;
-		void OnClickup(Clickup clickup) { taps++; }
-	}
-
 	// The Game level as the player lays it out, before a run starts.
 	static Game LoadGame()
 	{
@@ -117,30 +111,30 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void AClickupCountsOneTapPerUseAndTheFireGoesOut()
+	public void AClickupCountsOneTapPerUseOfTheRightVehicleAndTheFireGoesOut()
 	{
-		Pool pool = LoadGame().pool;
-		GameObject roadside = new GameObject("Roadside");
-		ClickupListener listener = roadside.AddComponent<ClickupListener>();
+		Game game = LoadGame();
+		Pool pool = game.pool;
 		Clickup clickup = pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup);
-		clickup.transform.parent = roadside.transform;
-		Player.Click(clickup.gameObject);
-		Player.Click(clickup.gameObject);
-		Assert.Equal(1, listener.taps);
-
+		clickup.transform.parent = game.worldBuilder.transform;
 		FireTruckTarget target = clickup.GetComponent<FireTruckTarget>();
-		Assert.True(target.fire.isPlaying);
-		Transform nozzle = new GameObject("Nozzle").transform;
-		nozzle.position = new Vector3(0, 2, -10);
-		target.ShotAtFromPosition(nozzle);
+		Engine.Step();
+		// A tap as the truck is not taken and does not use the fire up.
+		game.vehicleTransformer.TransformTo(EntityID.Truck, true);
+		Player.Click(clickup.gameObject);
+		Assert.Equal(0, game.scorekeeper.currentPoints);
+		game.vehicleTransformer.TransformTo(EntityID.FireTruck, true);
+		Player.Click(clickup.gameObject);
+		Player.Click(clickup.gameObject);
+		Assert.Equal(clickup.points, game.scorekeeper.currentPoints);
 		Engine.RunSeconds(1);
 		Assert.False(target.fire.isPlaying);
 
 		clickup.GetComponent<PooledPrefab>().ReturnToPool();
 		Assert.Same(clickup, pool.GetAsComponent<Clickup>(EntityID.FireTruckClickup));
-		clickup.transform.parent = roadside.transform;
+		clickup.transform.parent = game.worldBuilder.transform;
 		Assert.True(target.fire.isPlaying);
 		Player.Click(clickup.gameObject);
-		Assert.Equal(2, listener.taps);
+		Assert.Equal(2 * clickup.points, game.scorekeeper.currentPoints);
 	}
 }
