@@ -90,6 +90,9 @@ public static partial class Levels
 		handler.gameObject.AddComponent<BoxCollider>();
 		CenterOnObject pager = handler.gameObject.AddComponent<CenterOnObject>();
 		pager.dragPanel = handler.transform;
+		UIDragObject drag = handler.gameObject.AddComponent<UIDragObject>();
+		drag.target = handler.transform;
+		drag.scale = new Vector3(1, 0, 0);
 		pager.activeSprites = new GameObject[pager.pages];
 		pager.inactiveSprites = new GameObject[pager.pages];
 		for (int i = 0; i < pager.pages; i++)

@@ -16,6 +16,7 @@ public class AudioToggle : MonoBehaviour
 		// Waits one frame before applying the saved state, so other OnEnable handlers have already
 		// run.
 		yield return null;
+		AudioListener.volume = PlayerPrefs.GetInt("AudioToggle", 1);
 		// The "AudioToggle" pref is 1 for on and 0 for off. A missing key counts as on.
 		if (PlayerPrefs.GetInt("AudioToggle", 1) == 1)
 		{
@@ -51,8 +52,7 @@ public class AudioToggle : MonoBehaviour
 	private void SetVolume(int vol)
 	{
 		PlayerPrefs.SetInt("AudioToggle", vol);
-		// Volume is only set on a toggle; the stored value is not applied to AudioListener at
-		// startup.
+		// The stored value is applied to AudioListener again each time the toggle is enabled.
 		AudioListener.volume = vol;		
 	}
 }

@@ -19,6 +19,14 @@ public class MenuSignIn : Menu
 		buttonLogin.OnClicked = () => User.Instance.SignInUsingEmail(email.text, password.text, success => mGotoMain());
 	}
 
+	/// <summary>
+	/// As on the register form, the login button is only enabled while the input group validates.
+	/// </summary>
+	private void Update()
+	{
+		buttonLogin.isEnabled = inputGroup.Validates;
+	}
+
 	public GotoMenuDelegate GotoMainDelegate
 	{
 		set { mGotoMain = value; }

@@ -62,12 +62,12 @@ public class BackendTests
 	public void SavedScoreShowsInTopListAndAroundUser()
 	{
 		NewWorld();
-		Register("Ada");
+		Register("小明");
 		Save(2000000000);
 		Save(5);
 		BackendHighscoreVO best = Ask(new BackendHighscoreTopList(10, null, 1)).Find(r => r.userUID == User.Instance.uid);
 		Assert.Equal(2000000000, best.score);
-		Assert.Equal("Ada", best.firstname);
+		Assert.Equal("小明", best.firstname);
 
 		Register("Bob");
 		Save(1999999999);

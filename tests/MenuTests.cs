@@ -120,6 +120,8 @@ public class MenuTests
 			Go("MenuMain/Login", "MenuLogin/SignIn/Label");
 			Go("MenuLogin/SignIn", "MenuSignIn/LoginButton/Label");
 			Player.Type(Find("MenuSignIn/Form/Email"), email);
+			Engine.Step(2);
+			Assert.False(Find("MenuSignIn/LoginButton").GetComponent<ButtonBlue>().isEnabled);
 			Player.Type(Find("MenuSignIn/Form/Password"), password);
 			Go("MenuSignIn/LoginButton", "MenuMain/PlayGame/Label");
 			Assert.Equal(password == "secret", User.Instance.IsLoggedIn);
@@ -164,7 +166,8 @@ public class MenuTests
 	{
 		OpenMenu();
 		AllowRefresh();
-		Backend.Instance._databaseSettings.Timeout = 0;
+		// Below zero no answer comes in time, however fast the server stand-in is.
+		Backend.Instance._databaseSettings.Timeout = -1;
 		Go("MenuMain/Leaderboard", "Popup/Window/Message");
 		Assert.Equal(DataFactory.GENERAL_ERROR_MESSAGE, Find("Popup/Window/Message").GetComponent<UILabel>().text);
 		Player.Click(Find("Popup/Window/OK"));

@@ -46,8 +46,7 @@ public class SceneComponentsTests
 		Assert.True(Shown("Menu/MenuBadges/Dot1/On") && !Shown("Menu/MenuBadges/Dot1/Off"));
 		// Released past half a page, CenterOnObject springs the badges to the second page and lights its dot.
 		GameObject grid = Engine.Find("Menu/MenuBadges/Grid");
-		grid.transform.localPosition = new Vector3(-800, 0, 0);
-		grid.SendMessage("OnPress", false);
+		Player.Drag(grid, -800, 0);
 		Engine.RunSeconds(1);
 		Assert.Equal(-700, grid.transform.localPosition.x, 0);
 		Assert.True(Shown("Menu/MenuBadges/Dot2/On") && !Shown("Menu/MenuBadges/Dot1/On") && Shown("Menu/MenuBadges/Dot1/Off"));
@@ -115,6 +114,7 @@ public class SceneComponentsTests
 			Application.LoadLevel("Main");
 			Engine.Step(2);
 			Assert.True(Shown("BGM/AudioToggle/Off") && !Shown("BGM/AudioToggle/On"));
+			Assert.Equal(0, AudioListener.volume);
 			Player.Click(Engine.Find("BGM/AudioToggle"));
 			Assert.Equal(1, AudioListener.volume);
 			Assert.True(Shown("BGM/AudioToggle/On"));

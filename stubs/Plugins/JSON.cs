@@ -30,7 +30,8 @@ public class JSON
 
 	public static string JsonEncode(object json)
 	{
-		return JsonConvert.SerializeObject(json);
+		// Non-ASCII characters as \uXXXX escapes, so the text survives HelloEncryption's ASCII.
+		return JsonConvert.SerializeObject(json, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
 	}
 
 	static object Convert(JToken token)

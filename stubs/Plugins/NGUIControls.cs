@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input side: UICamera, UIButton, UIButtonMessage, UIInput, UICheckbox, UISlider, UIAnchor, UIStretch, NGUITools.
+// Stand-in for NGUI's input side: UICamera, UIButton, UIButtonMessage, UIInput, UICheckbox, UISlider, UIDragObject, UIAnchor, UIStretch, NGUITools.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -36,6 +36,21 @@ public class UIButton : MonoBehaviour
 			Collider col = GetComponent<Collider>();
 			if (col != null) col.enabled = value;
 		}
+	}
+}
+
+/// <summary>
+/// Moves its target by each drag it receives, times scale (0 keeps an axis still): what a draggable
+/// panel does to its contents.
+/// </summary>
+public class UIDragObject : MonoBehaviour
+{
+	public Transform target;
+	public Vector3 scale = Vector3.one;
+
+	void OnDrag(Vector2 delta)
+	{
+		target.localPosition += Vector3.Scale(new Vector3(delta.x, delta.y, 0), scale);
 	}
 }
 
