@@ -16,8 +16,8 @@ public class AudioToggle : MonoBehaviour
 		// Waits one frame before applying the saved state, so other OnEnable handlers have already
 		// run.
 		yield return null;
-		AudioListener.volume = PlayerPrefs.GetInt("AudioToggle", 1);
 		// The "AudioToggle" pref is 1 for on and 0 for off. A missing key counts as on.
+		AudioListener.volume = PlayerPrefs.GetInt("AudioToggle", 1);
 		if (PlayerPrefs.GetInt("AudioToggle", 1) == 1)
 		{
 			audioActiveGameObject.SetActiveRecursively(true);
