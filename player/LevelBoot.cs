@@ -62,8 +62,8 @@ public static partial class Levels
 			GameObject background = LangChild(load.gameObject, "Background");
 			load.background = background.AddComponent<UISlicedSprite>();
 			background.transform.localScale = new Vector3(1024, 768, 1);
-			// SpriteScaler scales by (aspect - 1): 3 keeps the full size on the 4:3 screen.
-			background.AddComponent<SpriteScaler>().scaleMultiplier = 3;
+			// SpriteScaler scales by the aspect: 0.75 keeps the full size on the 4:3 screen.
+			background.AddComponent<SpriteScaler>().scaleMultiplier = 0.75f;
 			background.SetActive(false);
 			
 			GameObject bgm = new GameObject("BGM");

@@ -38,6 +38,10 @@ public static partial class Levels
 		terms.AddComponent<InputCheckbox>();
 		MenuLabel(terms, "Label", "register_accept_terms");
 		MenuButton(register, "Terms", "button_terms", register, "DoTermsAndConditions");
+		GameObject newsletter = MenuChild(register, "News");
+		newsletter.AddComponent<BoxCollider>();
+		register.news = newsletter.AddComponent<UICheckbox>();
+		MenuLabel(newsletter, "Label", "register_news");
 		register.buttonRegister = MenuBlue(register, "RegisterButton", "button_register");
 
 		MenuRegisterThanks thanks = scene.menuRegisterThanks = MenuAdd<MenuRegisterThanks>(root);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class ArticleBubbleInfo
 {
@@ -34,14 +35,14 @@ public class ArticleBubbleInfo
         // An empty coordinate becomes a random value from 0 to 45. Anything else that is not a
         // number makes float.Parse throw.
         if (longitude == string.Empty)
-            longitude += Random.value * 45;
+            longitude += (Random.value * 45).ToString(CultureInfo.InvariantCulture);
 
 		string latitude = info["latitude"].ToString();
 
         if (latitude == string.Empty)
-            latitude += Random.value * 45;
+            latitude += (Random.value * 45).ToString(CultureInfo.InvariantCulture);
 		
-		mCoordinate = new ArticleBubbleCoordinate(float.Parse(latitude), float.Parse(longitude));
+		mCoordinate = new ArticleBubbleCoordinate(float.Parse(latitude, CultureInfo.InvariantCulture), float.Parse(longitude, CultureInfo.InvariantCulture));
 	}
 	
 	private bool Validate(Hashtable info)

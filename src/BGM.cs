@@ -105,7 +105,7 @@ public class BGM : MonoBehaviour
 		}
 		
 		currentAudioSource.Stop();
-		Destroy(currentAudioSource);
+		Destroy(currentAudioSource.gameObject);
 		currentAudioSource = null;
 		
 		isCrossfading = false;

@@ -75,8 +75,9 @@ public class CameraController : MonoBehaviour
 
     private void MoveIntoLimit( )
     {
-        // Snaps the camera to the new upper-left corner. Update later clamps
-        // currentCameraPosition, which keeps the old position plus any remaining inertia.
+        // Snaps the camera to the new upper-left corner. Update goes on from there, with any
+        // remaining inertia.
+        currentCameraPosition = currentUpperLeft;
         theCamera.transform.position = currentUpperLeft;
     }
 

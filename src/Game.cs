@@ -386,6 +386,7 @@ public class Game : MonoBehaviour {
 			}
 		}
 		BadgeManager.SetProgress(BadgeID.TravelByTruck, 0);
+		distanceTraveledAsTruck = 0;
 		hasTransformed = true;
 		StartCoroutine("MissStreakBadgeRoutine");
 		StartCoroutine("TimeAsVehicleRoutine");

@@ -212,10 +212,12 @@ public class HelloSequence : MonoBehaviour
 		gameObject.active = true;
 		float recursiveLength = 0;
 		recursiveLength += length;
+		// Children start together once this sequence's own length ends, so the longest one counts.
+		float longestChild = 0;
 		foreach (HelloSequence sequence in childSequences) {
-			recursiveLength += sequence.RecursiveLength ();
+			longestChild = Mathf.Max (longestChild, sequence.RecursiveLength ());
 		}
-		return recursiveLength;
+		return recursiveLength + longestChild;
 	}
 	
 	/// <summary>

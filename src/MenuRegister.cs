@@ -33,11 +33,11 @@ public class MenuRegister : Menu
 
     public void OnRegisterClicked()
     {
-        // The fourth argument is always true; the news checkbox is not read here.
+        // The fourth argument is the news checkbox: the newsletter opt-in.
         User.Instance.CreateUsingEmail(email.text,
                                        username.text,
                                        password.text,
-                                       true,
+                                       news.isChecked,
                                        OnRegister);
     }
 	

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [System.SerializableAttribute]
@@ -13,6 +15,7 @@ public class Panel
 	
 	UITweener[] mTweens;
 	PanelManager panelManager;
+	List<IEnumerator> mDeactivations = new List<IEnumerator>();
 	
 	public bool isActive { get; private set; }
 	
@@ -29,6 +32,11 @@ public class Panel
 	public void SetPanelState(bool state)
 	{	
 		isActive = state;
+		
+		// A hide still waiting to switch its targets off is cancelled, so it can't switch off the
+		// panel when it is brought in again.
+		foreach (IEnumerator deactivation in mDeactivations) panelManager.StopCoroutine(deactivation);
+		mDeactivations.Clear();
 		
 		foreach(GameObject g in tweenTargets)
 		{
@@ -79,12 +87,18 @@ public class Panel
 						tween.eventReceiver = eventReceiver;
 						tween.callWhenFinished = callWhenFinished;	
 					}
+					else if (eventReceiver != null)
+					{
+						// Cleared so the call wired for the other direction doesn't fire here too.
+						tween.eventReceiver = null;
+					}
 	            }
 				
 				// Deactivate the panel after the transition is complete
 				if (!state)
 				{
-					panelManager.StartCoroutine(panelManager.DeactivatePanel(g, longestDelay));
+					mDeactivations.Add(panelManager.DeactivatePanel(g, longestDelay));
+					panelManager.StartCoroutine(mDeactivations[mDeactivations.Count - 1]);
 				}	
 			}
 		}

@@ -35,7 +35,7 @@ public class PimpScoreProgress : MonoBehaviour
 		if(_isInitialized)
 			return;
 		// Replaces any inspector values with seven evenly spaced thresholds: 1/7, 2/7 ... 7/7.
-		// vehicleGraphics needs at least seven entries.
+		// vehicleGraphics needs at least seven entries; only the first seven unlock.
 		vehicleValues = new float[7];
 		for(int i = 0; i < 7; i++)
 		{
@@ -101,7 +101,7 @@ public class PimpScoreProgress : MonoBehaviour
 	{
 		get
 		{
-			return _vehicleIndex < vehicleGraphics.Length;
+			return _vehicleIndex < vehicleValues.Length;
 		}	
 	}
 	

@@ -71,6 +71,7 @@ public class Score : MonoBehaviour
     {
         set
         {
+            mInfo = value;
             if (value != null)
             {
                 position.text = value.Position.ToString() + ".";

@@ -202,7 +202,7 @@ public class ScoreManager
 
         Backend.Instance.Request<List<BackendHighscoreVO>>(new BackendHighscoreTopList(10, null, 1, null, null, null), mInstance.OnTop10, mInstance.OnFailed, false);
 
-        // When logged out, the personal list is emptied right away and no callback fires. The
+        // When logged out, the personal lists are emptied right away and no callback fires. The
         // top-10 request still goes out.
         if (User.Instance.IsLoggedIn)
         {
@@ -222,6 +222,7 @@ public class ScoreManager
         else
         {
             mInstance.mMe4 = new List<ScoreInfo>();
+            mInstance.mMeFriends = new List<ScoreInfo>();
         }
     }
 }

@@ -17,8 +17,8 @@ public class SpriteScaler : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate ()
     {
-        // At the starting aspect of 1 the scale is zero. The sprite only grows as the camera gets
-        // wider, and it flips below an aspect of 1.
-        sprite.transform.localScale = originalSize * scaleMultiplier * (Camera.main.aspect - originalAspect);
+        // The scale follows the aspect in proportion: at the starting aspect of 1 it is the
+        // original size times scaleMultiplier, twice as wide a camera gives twice the size.
+        sprite.transform.localScale = originalSize * scaleMultiplier * (Camera.main.aspect / originalAspect);
 	}
 }

@@ -119,7 +119,9 @@ public class Vehicle : MonoBehaviour
 
 	public void Invincibility(float duration)
 	{
-		StartCoroutine(InvincibilityRoutine(duration));
+		// Started by name so a new spell replaces the running one instead of being cut short by it.
+		StopCoroutine("InvincibilityRoutine");
+		StartCoroutine("InvincibilityRoutine", duration);
 	}
 
 	IEnumerator InvincibilityRoutine(float duration)

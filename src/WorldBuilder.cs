@@ -21,6 +21,7 @@ public class WorldBuilder : MonoBehaviour
 	private Perlin perlin;
 	
 	private Chunk lastChunk;
+	private Chunk chunkInBuild;
 	
 	private List<EntityID> buildQueue = new List<EntityID>();
 	private List<Chunk> chunks = new List<Chunk>();
@@ -89,6 +90,11 @@ public class WorldBuilder : MonoBehaviour
 		{
 			RemoveChunk(Utils.DequeueFromList<Chunk>(chunks));
 		}
+		// The chunk the stopped BuildQueue was halfway through, and the IDs queued for the old
+		// world, go too.
+		if(chunkInBuild != null) RemoveChunk(chunkInBuild);
+		chunkInBuild = null;
+		buildQueue.Clear();
 		
 		// A null lastChunk makes the next built chunk take the starting placement instead of
 		// attaching to an old anchor.
@@ -132,6 +138,7 @@ public class WorldBuilder : MonoBehaviour
 			
 			EntityID chunkID = Utils.DequeueFromList<EntityID>(buildQueue);
 			Chunk c = pool.GetAsComponent<Chunk>(chunkID);
+			chunkInBuild = c;
 				
 			if(lastChunk == null) 
 			{
@@ -174,6 +181,7 @@ public class WorldBuilder : MonoBehaviour
 			// ChunkAtDistance never returns a half-built chunk.
 			chunks.Add(c);
 			lastChunk = c;
+			chunkInBuild = null;
 			
 			if(c.isLandChunk) SendMessageUpwards("OnLandChunkAdded");
 			
@@ -202,11 +210,12 @@ public class WorldBuilder : MonoBehaviour
 		}
 		else
 		{
-			// Queued before the switch, because the transition to sea belongs to the land
-			// environment being left.
-			buildQueue.Add(currentEnvironment.transitionToSeaChunk);
+			// Read before the switch, because the transition to sea belongs to the land environment
+			// being left; queued after it, so the top-up can't queue land chunks behind it.
+			EntityID transitionToSeaChunk = currentEnvironment.transitionToSeaChunk;
 			yield return StartCoroutine(InitializeEnvironment(seaEnvironment));
 			
+			buildQueue.Add(transitionToSeaChunk);
 			buildQueue.Add(currentEnvironment.randomChunkID);
 		}
 	}

@@ -46,6 +46,16 @@ public class GameTests
 		return Array.Exists(Find("Music").GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == vehicle.id.ToString());
 	}
 
+	class FinishedCounter : MonoBehaviour
+	{
+		public int calls;
+
+		void OnPanelFinished()
+		{
+			calls++;
+		}
+	}
+
 	[Fact]
 	public void RunBuildsTheWorldFollowsTheLaneAndTurnsOnKeys()
 	{
@@ -65,6 +75,13 @@ public class GameTests
 		Assert.Equal(game.lanes.current, x, 1);
 		Player.Key(KeyCode.LeftArrow);
 		Assert.Equal(-game.lanes.width / 2, game.lanes.current);
+
+		// A second spell of invincibility lasts its full length, however the first one ends.
+		game.activeVehicle.Invincibility(1);
+		Engine.RunSeconds(0.5f);
+		game.activeVehicle.Invincibility(1);
+		Engine.RunSeconds(0.7f);
+		Assert.True(game.activeVehicle.isInvincible);
 	}
 
 	[Fact]
@@ -78,6 +95,7 @@ public class GameTests
 			Assert.True(SignedUp(Guid.NewGuid().ToString("N") + "@run.example", "Runner", "secret"));
 		});
 		Engine.RunSeconds(2.5f);
+		int truckDistance = BadgeManager.GetProgress(BadgeID.TravelByTruck);
 		PlaceAhead<TransformerPickup>(game, EntityID.GarbageTruckTransformer);
 		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.GarbageTruck));
 		Assert.True(PlaysMusicOf(game.activeVehicle));
@@ -92,6 +110,9 @@ public class GameTests
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<ObstaclePickup>(game, EntityID.BoatPickup);
 		Assert.True(Engine.RunUntil(() => game.activeVehicle.id == EntityID.Truck));
+		// The transform reset the truck distance, so driving as the truck again counts from zero.
+		Engine.Step();
+		Assert.InRange(BadgeManager.GetProgress(BadgeID.TravelByTruck), 1, truckDistance - 1);
 		Engine.RunSeconds(2.5f);
 		PlaceAhead<ObstaclePickup>(game, EntityID.BoatPickup);
 		Assert.True(Engine.RunUntil(() => Shown("Game/HUD/Summary"), 20));
@@ -121,6 +142,13 @@ public class GameTests
 		// Badge distance saved by an earlier run carries over into this one.
 		Game game = StartRun(false, g => BadgeManager.SetProgress(BadgeID.StayInLane, 2500));
 		Assert.InRange(BadgeManager.GetProgress(BadgeID.StayInLane), 2500, 2600);
+		// The pause panel fades, and calls back when shown, not when hidden.
+		Panel pausePanel = HUDManager.instance.panelManager.panels[1];
+		pausePanel.tweenTargets[0].AddComponent<TweenColor>().duration = 0.5f;
+		FinishedCounter shown = pausePanel.tweenTargets[0].AddComponent<FinishedCounter>();
+		pausePanel.eventReceiver = shown.gameObject;
+		pausePanel.callWhenFinished = "OnPanelFinished";
+		pausePanel.callEventOnForward = true;
 		Player.Click(Find("Game/HUD/Ingame/Pause"));
 		Assert.True(Shown("Game/HUD/Pause"));
 		float gameTime = game.gameTime;
@@ -129,11 +157,16 @@ public class GameTests
 		Assert.Equal(gameTime, game.gameTime);
 		Assert.Equal(distance, game.distanceTraveled);
 		Player.Click(Find("Game/HUD/Pause/Resume"));
-		Engine.Step(30);
+		Engine.Step(40);
 		Assert.True(game.gameTime > gameTime);
 		Assert.True(Shown("Game/HUD/Ingame"));
+		Assert.Equal(0, shown.calls);
 
+		// Paused again before the hide's delay is over, the panel stays.
 		Player.Click(Find("Game/HUD/Ingame/Pause"));
+		System.Threading.Thread.Sleep(700);
+		Engine.Step(2);
+		Assert.True(Shown("Game/HUD/Pause"));
 		Player.Click(Find("Game/HUD/Pause/Menu"));
 		distance = game.distanceTraveled;
 		Engine.RunSeconds(2);

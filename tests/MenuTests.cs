@@ -82,6 +82,19 @@ public class MenuTests
 		Player.Drag(null, 40, 0);
 		Engine.Step(5);
 		Assert.NotEqual(spin, Main.Earth.transform.localEulerAngles.y);
+
+		// The feed's dot-decimal coordinates read the same where the device writes a decimal comma.
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			ArticleBubbleInfo info = new ArticleBubbleInfo(new System.Collections.Hashtable { { "promoheader", "H" }, { "body", "B" }, { "link", "L" }, { "latitude", "55.68" }, { "longitude", "12.57" } }, 1);
+			Assert.Equal(Utils.LLARVector(55.68f, 12.57f, 0, 0.5f), info.LocalPosition);
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
@@ -99,11 +112,16 @@ public class MenuTests
 		Assert.True(Visible(form + "Email/Error"));
 		Assert.False(Find("MenuRegister/RegisterButton").GetComponent<ButtonBlue>().isEnabled);
 
-		Player.Type(Find(form + "Email"), NewEmail());
+		string email = NewEmail();
+		Player.Type(Find(form + "Email"), email);
 		Engine.Step(2);
 		Assert.True(Find("MenuRegister/RegisterButton").GetComponent<ButtonBlue>().isEnabled);
 		Go("MenuRegister/RegisterButton", "MenuRegisterThanks/Text");
 		Assert.True(User.Instance.IsLoggedIn);
+		// The news checkbox was left unticked, so the server keeps no newsletter opt-in.
+		object user = ((System.Collections.IEnumerable)typeof(BackendServer).GetField("sUsers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+			.Cast<object>().Single(u => ((string)u.GetType().GetField("Email").GetValue(u)).EndsWith(email));
+		Assert.False((bool)user.GetType().GetField("Newsletter").GetValue(user));
 		Go("MenuRegisterThanks/Continue", "MenuMain/PlayGame/Label");
 	}
 
@@ -148,11 +166,18 @@ public class MenuTests
 		}
 		AllowRefresh();
 		Go("TopBar/Close", "MenuMain/PlayGame/Label");
+		// Rows that start hidden fade in once filled; the camera snaps to the upper-left limit of the leaderboard.
+		List<Score> all = Find("MenuLeaderboard").GetComponent<MenuLeaderboard>().scores;
+		all.ForEach(s => s.showHide.HideImmediate());
+		Find("MenuLeaderboard/UpperLeft").transform.position = new Vector3(10, 10, 0);
+		Find("MenuLeaderboard/LowerRight").transform.position = new Vector3(5, 5, 0);
 		Go("MenuMain/Leaderboard", "MenuLeaderboard/PlayGame/Label");
+		Assert.Equal(new Vector3(10, 10, 0), ((CameraController)Object.FindObjectOfType(typeof(CameraController))).theCamera.transform.position);
 		Assert.True(Engine.RunUntil(() => ScoreManager.Top10.Any(s => s.ID == User.Instance.uid)));
 		Engine.Step();
 
-		List<Score> rows = Find("MenuLeaderboard").GetComponent<MenuLeaderboard>().scores.Where(s => s.score.text != "").ToList();
+		List<Score> rows = all.Where(s => s.score.text != "").ToList();
+		Assert.True(Engine.RunUntil(() => rows.All(s => Visible("MenuLeaderboard/Scores/" + s.name + "/Name"))));
 		List<int> shown = rows.Select(s => int.Parse(s.score.text)).ToList();
 		Assert.Equal(shown.OrderByDescending(p => p), shown);
 		Score mine = rows[ScoreManager.Top10.FindIndex(s => s.ID == User.Instance.uid)];

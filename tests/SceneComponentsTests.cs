@@ -34,7 +34,7 @@ public class SceneComponentsTests
 		Assert.Equal(1024, background.localScale.x, 1);
 		Camera.main.aspect = 16f / 9;
 		Engine.Step();
-		Assert.Equal(1024 * 3 * (16f / 9 - 1), background.localScale.x, 1);
+		Assert.Equal(1024 * 0.75f * (16f / 9), background.localScale.x, 1);
 		Load.HideSpinner();
 
 		Assert.True(Engine.RunUntil(() => Shown("Menu/MenuMain/Leaderboard") && !Shown("Menu/MenuLogin"), 20));

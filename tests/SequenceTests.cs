@@ -65,6 +65,10 @@ public class SequenceTests
 		Assert.False(done);
 		Engine.RunSeconds(0.2f);
 		Assert.True(done && !chain.isPlaying);
+
+		// A plain sequence starts its children together, so it lasts as long as its longest child.
+		HelloSequence together = Make<HelloSequence>("Together", null, Delay("a", 1), Delay("b", 2));
+		Assert.Equal(2, Make<ChainSequence>("Outer", null, together).length);
 	}
 
 	[Fact]

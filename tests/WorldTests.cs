@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,6 +83,30 @@ public class WorldTests
 			Assert.Contains(template.containers, c => Mathf.Abs(c.transform.localPosition.x - (position.x - ground.x)) < 0.01f
 				&& Mathf.Abs(c.transform.localPosition.z - (position.z - z) % template.length) < 0.01f);
 		}
+
+		// Built again with chunks queued and one halfway, the world holds only registered start chunks.
+		WorldBuilder builder = game.worldBuilder;
+		builder.startEnvironment.chunksBeforeSwitch = 1000;
+		void RebuildWhileBuilding()
+		{
+			builder.simultaniousChunks += 2;
+			Engine.Step();
+			builder.Initialize();
+			Engine.RunSeconds(3);
+			Assert.NotEmpty(builder.GetComponentsInChildren<Chunk>());
+			Assert.All(builder.GetComponentsInChildren<Chunk>(), c => Assert.True(c.id == EntityID.Highway && builder.ChunkAtDistance(c.transform.position.z + 1) == c, c.id + " at " + c.transform.position.z));
+		}
+		RebuildWhileBuilding();
+
+		// Short of chunks while a sea of two chunk kinds warms up, the land is topped up before its transition, not after it.
+		builder.seaEnvironment.chunkIDs = new[] { EntityID.Sea, EntityID.Sea };
+		builder.simultaniousChunks = builder.GetComponentsInChildren<Chunk>().Length + 2;
+		builder.ChangeEnvironment();
+		Assert.True(Engine.RunUntil(() => Array.Exists(builder.GetComponentsInChildren<Chunk>(), c => c.id == EntityID.Sea)));
+		Chunk[] built = builder.GetComponentsInChildren<Chunk>();
+		Array.Sort(built, (a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+		Assert.All(built.SkipWhile(c => c.id != EntityID.HighwayToSea).Skip(1), c => Assert.Equal(EntityID.Sea, c.id));
+		RebuildWhileBuilding();
 	}
 
 	[Fact]

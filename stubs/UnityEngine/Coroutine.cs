@@ -45,11 +45,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void Stop(MonoBehaviour owner, string name)
+		internal static void Stop(MonoBehaviour owner, string name, IEnumerator routine = null)
 		{
 			foreach (Coroutine c in sAll)
 			{
-				if ((owner == null || (object)c.mOwner == owner) && (name == null || c.mName == name))
+				if ((owner == null || (object)c.mOwner == owner) && (name == null || c.mName == name) && (routine == null || c.mRoutine == routine))
 					c.mDone = true;
 			}
 		}

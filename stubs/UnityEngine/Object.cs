@@ -250,6 +250,11 @@ namespace UnityEngine
 			Coroutine.Stop(this, methodName);
 		}
 
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Coroutine.Stop(this, null, routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Coroutine.Stop(this, null);
