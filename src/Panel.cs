@@ -97,8 +97,9 @@ public class Panel
 				// Deactivate the panel after the transition is complete
 				if (!state)
 				{
-					mDeactivations.Add(panelManager.DeactivatePanel(g, longestDelay));
-					panelManager.StartCoroutine(mDeactivations[mDeactivations.Count - 1]);
+					IEnumerator deactivation = panelManager.DeactivatePanel(g, longestDelay);
+					mDeactivations.Add(deactivation);
+					panelManager.StartCoroutine(deactivation);
 				}	
 			}
 		}

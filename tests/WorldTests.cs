@@ -93,8 +93,9 @@ public class WorldTests
 			Engine.Step();
 			builder.Initialize();
 			Engine.RunSeconds(3);
-			Assert.NotEmpty(builder.GetComponentsInChildren<Chunk>());
-			Assert.All(builder.GetComponentsInChildren<Chunk>(), c => Assert.True(c.id == EntityID.Highway && builder.ChunkAtDistance(c.transform.position.z + 1) == c, c.id + " at " + c.transform.position.z));
+			Chunk[] live = builder.GetComponentsInChildren<Chunk>();
+			Assert.NotEmpty(live);
+			Assert.All(live, c => Assert.True(c.id == EntityID.Highway && builder.ChunkAtDistance(c.transform.position.z + 1) == c, c.id + " at " + c.transform.position.z));
 		}
 		RebuildWhileBuilding();
 
