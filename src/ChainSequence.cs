@@ -26,6 +26,16 @@ public class ChainSequence : HelloSequence
 	}
 	
 	/// <summary>
+	/// [Overrides HelloSequence] Calculates the recursive length of this sequence. The length already
+	/// holds the children's full lengths, so they are not added again.
+	/// </summary>
+	public override float RecursiveLength ()
+	{
+		gameObject.active = true;
+		return length;
+	}
+	
+	/// <summary>
 	/// [Overrides HelloSequence] Restores the sequence to its initial state.
 	/// </summary>
 	public override void Rewind ()

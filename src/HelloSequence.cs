@@ -206,7 +206,7 @@ public class HelloSequence : MonoBehaviour
 	/// <summary>
 	/// Calculates the recursive length of calling this sequence, including all child sequence lengths.
 	/// </summary>
-	public float RecursiveLength ()
+	public virtual float RecursiveLength ()
 	{
 		// This activates the object as a side effect of measuring it.
 		gameObject.active = true;

@@ -69,6 +69,8 @@ public class SequenceTests
 		// A plain sequence starts its children together, so it lasts as long as its longest child.
 		HelloSequence together = Make<HelloSequence>("Together", null, Delay("a", 1), Delay("b", 2));
 		Assert.Equal(2, Make<ChainSequence>("Outer", null, together).length);
+		// A chain inside a chain counts its children once.
+		Assert.Equal(3, Make<ChainSequence>("OuterChain", null, chain).length);
 	}
 
 	[Fact]
