@@ -27,12 +27,8 @@ public class Main : MonoBehaviour
 	public int 			targetFrameRate = 60;
 			
 	private static Main	mInstance;
-	private SceneMenu	mCurrentScene;
-    /// <summary>
-    /// The name doesn't match the type: this field holds the SceneGame and mCurrentScene holds the
-    /// SceneMenu.
-    /// </summary>
-    private SceneGame   mCurrentSceneMenu;
+	private SceneMenu	mCurrentSceneMenu;
+    private SceneGame   mCurrentSceneGame;
 
     private string 		mCurrentSceneName;
 	private SceneToLoad	mSceneToLoad;
@@ -110,7 +106,7 @@ public class Main : MonoBehaviour
 	{
 		// Loads a scene automatically only when this Main runs in its own level and nothing is
 		// loaded yet. The PlayerPrefs int maps onto SceneToLoad, with 0 meaning Menu.
-		if (mCurrentScene == null && mCurrentSceneMenu == null && Application.loadedLevelName == name)
+		if (mCurrentSceneMenu == null && mCurrentSceneGame == null && Application.loadedLevelName == name)
 		{
 			
 			LoadScene((SceneToLoad) PlayerPrefs.GetInt("sceneThatMainShouldLoadOnStart", 0));
@@ -124,15 +120,15 @@ public class Main : MonoBehaviour
 		// back off.
 		BlockInput = true;
 		mSceneToLoad = sceneToLoad;
-        if (mCurrentScene != null)
+        if (mCurrentSceneMenu != null)
         {
             // The current scene hides first and then calls Show, so the fact label only appears
             // after the old scene is gone.
-            mCurrentScene.Hide(Show);
-        }
-        else if (mCurrentSceneMenu != null)
-        {
             mCurrentSceneMenu.Hide(Show);
+        }
+        else if (mCurrentSceneGame != null)
+        {
+            mCurrentSceneGame.Hide(Show);
         }
         else
         {
@@ -161,13 +157,13 @@ public class Main : MonoBehaviour
 	private void DoLoad()
 	{
 		// The old scene is torn down before the next one starts loading.
-		if (mCurrentScene != null)
+		if (mCurrentSceneMenu != null)
 		{
-			mCurrentScene.Destruct();
+			mCurrentSceneMenu.Destruct();
 		}
-        else if (mCurrentSceneMenu != null)
+        else if (mCurrentSceneGame != null)
         {
-            mCurrentSceneMenu.Destruct();
+            mCurrentSceneGame.Destruct();
         }
 		
 		switch (mSceneToLoad)
@@ -199,16 +195,16 @@ public class Main : MonoBehaviour
 			Debug.LogError("Main.OnLoad: Couldn't find gameobject named " + mCurrentSceneName);
 		}
 			
-		mCurrentScene = null;
-        mCurrentSceneMenu = null;
+		mCurrentSceneMenu = null;
+        mCurrentSceneGame = null;
 		
 		// Polls once a frame until the scene's component can be found.
-		while (mCurrentScene == null && mCurrentSceneMenu == null)
+		while (mCurrentSceneMenu == null && mCurrentSceneGame == null)
 		{
 			switch (mCurrentSceneName)
 			{
-				case "Menu":		mCurrentScene = topNode.GetComponent<SceneMenu>();		break;
-                case "Game":        mCurrentSceneMenu = topNode.GetComponent<SceneGame>();  break;
+				case "Menu":		mCurrentSceneMenu = topNode.GetComponent<SceneMenu>();		break;
+                case "Game":        mCurrentSceneGame = topNode.GetComponent<SceneGame>();  break;
 			}
 				
 			yield return null;
@@ -228,26 +224,26 @@ public class Main : MonoBehaviour
 		
 		labelDidYouKnow.gameObject.SetActive(false);
 		
-		if (mCurrentScene != null)
+		if (mCurrentSceneMenu != null)
 		{
-			mCurrentScene.Enable();
+			mCurrentSceneMenu.Enable();
 		}
-        else if (mCurrentSceneMenu != null)
+        else if (mCurrentSceneGame != null)
         {
-            mCurrentSceneMenu.Enable();
+            mCurrentSceneGame.Enable();
         }		
 		
 		// Enable and Show run a frame apart, so the enabled scene has one frame to set itself up
 		// before it is shown.
 		yield return null;
 		
-		if (mCurrentScene != null)
+		if (mCurrentSceneMenu != null)
 		{
-			mCurrentScene.Show(null);
+			mCurrentSceneMenu.Show(null);
 		}
-        else if (mCurrentSceneMenu != null)
+        else if (mCurrentSceneGame != null)
         {
-            mCurrentSceneMenu.Show(null);
+            mCurrentSceneGame.Show(null);
         }									
 	}
 	
