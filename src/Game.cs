@@ -178,20 +178,20 @@ public class Game : MonoBehaviour {
 		}
 
 		if(moveForward) {
-			// This is distance moved this frame (speed × seconds), not a time value. At speed 60
+			// Distance moved this frame (speed × seconds). At speed 60
 			// and 0.02 s it is 1.2 units.
-			float deltaTime = speed * Time.deltaTime;
-			distanceTraveled += deltaTime;
+			float distanceThisFrame = speed * Time.deltaTime;
+			distanceTraveled += distanceThisFrame;
 			if(!isDead) {
 				#region Track Travel Badges
 				if(activeVehicle != null) {
 					switch (activeVehicle.id) {
 					case EntityID.Truck:
-						distanceTraveledAsTruck += deltaTime;
+						distanceTraveledAsTruck += distanceThisFrame;
 						BadgeManager.SetProgress(BadgeID.TravelByTruck, Mathf.RoundToInt(distanceTraveledAsTruck));
 						break;
 					case EntityID.Boat:
-						distanceTraveledAsBoat += deltaTime;
+						distanceTraveledAsBoat += distanceThisFrame;
 						BadgeManager.SetProgress(BadgeID.TravelByBoatA, Mathf.RoundToInt(distanceTraveledAsBoat));
 						BadgeManager.SetProgress(BadgeID.TravelByBoatB, Mathf.RoundToInt(distanceTraveledAsBoat));
 						break;
@@ -200,13 +200,13 @@ public class Game : MonoBehaviour {
 				#endregion
 				#region Track In-Lane Badge
 				if(lanes.isInMiddleLane) {
-					distanceTraveledInMiddleLane += deltaTime;
+					distanceTraveledInMiddleLane += distanceThisFrame;
 					BadgeManager.SetProgress(BadgeID.StayInLane, Mathf.RoundToInt(distanceTraveledInMiddleLane));
 				}
 				#endregion
 				#region Track Change-Lane Streak Badge
 				if(laneChangeStreak) {
-					distanceTraveledInLaneChangeStreak += deltaTime;
+					distanceTraveledInLaneChangeStreak += distanceThisFrame;
 					BadgeManager.SetProgress(BadgeID.ChangeLanes, Mathf.RoundToInt(distanceTraveledInLaneChangeStreak));
 				}
 				#endregion
