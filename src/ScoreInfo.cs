@@ -9,12 +9,12 @@ public class ScoreInfo
     private string mID;
     private string mFBID;
 
-    public ScoreInfo(int position, string name, int score, string sessionID, string facebookID = "")
+    public ScoreInfo(int position, string name, int score, string userUID, string facebookID = "")
     {
         mPosition = position;
         mName = name;
         mScore = score;
-        mID = sessionID;
+        mID = userUID;
         mFBID = facebookID;
     }
 

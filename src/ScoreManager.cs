@@ -195,10 +195,8 @@ public class ScoreManager
 
         _lastRefresh = Time.realtimeSinceStartup;
 
-        // Passed to the user list request along with the extra offset. Their meaning is set by
-        // BackendHighscoreUserList.
-        int meNumParam = 4;
-        int meExtraOffset = 5;
+        int numUsersBefore = 4;
+        int numUsersAfter = 5;
 
         Backend.Instance.Request<List<BackendHighscoreVO>>(new BackendHighscoreTopList(10, null, 1, null, null, null), mInstance.OnTop10, mInstance.OnFailed, false);
 
@@ -206,7 +204,7 @@ public class ScoreManager
         // top-10 request still goes out.
         if (User.Instance.IsLoggedIn)
         {
-            Backend.Instance.Request<List<BackendHighscoreVO>>(new BackendHighscoreUserList(User.Instance.Session, meNumParam, meExtraOffset, null, 1, null, null, null), mInstance.OnMe4, mInstance.OnFailed, false);
+            Backend.Instance.Request<List<BackendHighscoreVO>>(new BackendHighscoreUserList(User.Instance.Session, numUsersBefore, numUsersAfter, null, 1, null, null, null), mInstance.OnMe4, mInstance.OnFailed, false);
 
             if (User.Instance.IsLoggedInWithFacebook)
             {
