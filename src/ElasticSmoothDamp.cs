@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// inertia holds the previous position, not a velocity; y carries over the last step's movement.
+/// y carries over the last step's movement.
 /// </summary>
 public class ElasticSmoothDamp
 {
@@ -10,7 +10,7 @@ public class ElasticSmoothDamp
 
     public float position { get; private set; }
     public float target;
-    private float inertia;
+    private float previousPosition;
 
     public ElasticSmoothDamp()
     {
@@ -19,16 +19,16 @@ public class ElasticSmoothDamp
 
     public void Reset()
     {
-        this.inertia = this.position = this.target = 0;
+        this.previousPosition = this.position = this.target = 0;
     }
 
     public void Update()
     {
-        float a = this.position;
+        float oldPosition = this.position;
         // From rest at 0 with target 1, position goes 0.04, then 0.1168.
-        float newInertia = (this.target - a) * x + (a - this.inertia) * y;
+        float step = (this.target - oldPosition) * x + (oldPosition - this.previousPosition) * y;
 
-        this.position = a + newInertia;
-        this.inertia = a;
+        this.position = oldPosition + step;
+        this.previousPosition = oldPosition;
     }
 }
