@@ -69,17 +69,17 @@ public class Lanes : MonoBehaviour {
 		// The message goes out even when the lane doesn't change at an edge; the return value
 		// tells callers whether it actually moved.
 		SendMessageUpwards("OnChangedLanes");
-		int temp = currentLane;
+		int previousLane = currentLane;
 		currentLane = Mathf.Clamp(currentLane - 1, 0, count - 1);
-		return temp != currentLane;
+		return previousLane != currentLane;
 	}
 	
 	public bool Right()
 	{
 		SendMessageUpwards("OnChangedLanes");
-		int temp = currentLane;
+		int previousLane = currentLane;
 		currentLane = Mathf.Clamp(currentLane + 1, 0, count - 1);
-		return temp != currentLane;
+		return previousLane != currentLane;
 	}
 	
 }

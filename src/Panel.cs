@@ -54,7 +54,7 @@ public class Panel
 			else
 			{
 				bool activated = false;
-	            float longestDelay = 0;
+	            float longestDuration = 0;
 	
 	            for (int i = 0, imax = mTweens.Length; i < imax; ++i)
 	            {
@@ -62,9 +62,9 @@ public class Panel
 					
 					// Only duration is counted, not delay, so a delayed tween may still be running
 					// when its target is switched off.
-					if(tween.duration > longestDelay)
+					if(tween.duration > longestDuration)
 					{
-						longestDelay = tween.duration;	
+						longestDuration = tween.duration;	
 					}
 					
 	                if (!activated && !NGUITools.GetActive(g))
@@ -97,7 +97,7 @@ public class Panel
 				// Deactivate the panel after the transition is complete
 				if (!state)
 				{
-					IEnumerator deactivation = panelManager.DeactivatePanel(g, longestDelay);
+					IEnumerator deactivation = panelManager.DeactivatePanel(g, longestDuration);
 					mDeactivations.Add(deactivation);
 					panelManager.StartCoroutine(deactivation);
 				}	

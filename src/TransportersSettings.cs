@@ -48,7 +48,7 @@ public class TransportersSettings
     private static void UpdateBuckets(float pScore)
     {
         _accumulatedScoreData.completed = 0;
-        float p = 0;
+        float partialProgress = 0;
 
         for (int i = 0; i < buckets.Length; i++)
         {
@@ -77,7 +77,7 @@ public class TransportersSettings
                 /// clear the remaining score
                 pScore = 0;
                 /// this bucket is progress
-                p = bucket.score / bucket.size;
+                partialProgress = bucket.score / bucket.size;
             }
 
             bucket.progress = bucket.score / bucket.size;
@@ -85,7 +85,7 @@ public class TransportersSettings
 
         float segment = 1f / buckets.Length;
         // Each tier counts for the same share of the whole, however large it is.
-        _accumulatedScoreData.progress = (segment * _accumulatedScoreData.completed) + (p * segment);
+        _accumulatedScoreData.progress = (segment * _accumulatedScoreData.completed) + (partialProgress * segment);
     }
 
     public static AccumulatedScoreData GetAccumulatedScoreData()
