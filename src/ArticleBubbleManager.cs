@@ -10,7 +10,7 @@ public class ArticleBubbleManager : MonoBehaviour
 
     public static ArticleBubbleManager mInstance;
 
-    ArticleBubbleMarker mArticleBubble = null;
+    ArticleBubbleMarker mArticleBubbleTemplate = null;
 
 	List<ArticleBubbleMarker> mArticleBubbles = null;
 	
@@ -31,7 +31,7 @@ public class ArticleBubbleManager : MonoBehaviour
 
 		// Template marker that every article bubble is cloned from, so Start must run before any
 		// load finishes.
-		mArticleBubble = (Resources.Load("MenuArticleBubbleMarker") as GameObject).GetComponent<ArticleBubbleMarker> ();
+		mArticleBubbleTemplate = (Resources.Load("MenuArticleBubbleMarker") as GameObject).GetComponent<ArticleBubbleMarker> ();
         
     }
 
@@ -110,7 +110,7 @@ public class ArticleBubbleManager : MonoBehaviour
 		}
 		for(int i = 0; i < info.Count; i++)
 		{
-			ArticleBubbleMarker articleBubble = (GameObject.Instantiate(mArticleBubble.gameObject) as GameObject).GetComponent<ArticleBubbleMarker>();
+			ArticleBubbleMarker articleBubble = (GameObject.Instantiate(mArticleBubbleTemplate.gameObject) as GameObject).GetComponent<ArticleBubbleMarker>();
 			articleBubble.Info = info[i];
 			articleBubbles.Add(articleBubble);
 			// Only the first bubble is opened automatically.
@@ -123,11 +123,11 @@ public class ArticleBubbleManager : MonoBehaviour
 		return articleBubbles;
 	}
 	
-	public IEnumerator DelayedActivateArticle(ArticleBubbleMarker go)
+	public IEnumerator DelayedActivateArticle(ArticleBubbleMarker marker)
 	{
 		// Waits one frame so the new clone has initialised before it receives the press.
 		yield return null;
-		go.SendMessage("OnMarkerPressed", gameObject);
+		marker.SendMessage("OnMarkerPressed", gameObject);
 	}
 
     /// <summary>
