@@ -3,13 +3,13 @@ using UnityEngine;
 public class ArticleBubbleCoordinate
 {
     /// <summary>
-    /// The 0.5f radius places the point on a sphere of that size in the globe's local space.
+    /// The point lies on a sphere of radius EARTH_RADIUS in the globe's local space.
     /// </summary>
     public ArticleBubbleCoordinate(float latitude, float longitude)
     {
         this.latitude = latitude;
         this.longitude = longitude;
-        localPosition = Utils.LLARVector(latitude, longitude, 0, 0.5f);
+        localPosition = Utils.LLARVector(latitude, longitude, 0, DataFactory.EARTH_RADIUS);
     }
     
     public Vector3 localPosition { get; private set; }

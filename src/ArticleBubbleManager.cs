@@ -31,13 +31,13 @@ public class ArticleBubbleManager : MonoBehaviour
 
 		// Template marker that every article bubble is cloned from, so Start must run before any
 		// load finishes.
-		mArticleBubbleTemplate = (Resources.Load("MenuArticleBubbleMarker") as GameObject).GetComponent<ArticleBubbleMarker> ();
+		mArticleBubbleTemplate = (Resources.Load(DataFactory.ARTICLE_PREFAB_NAME) as GameObject).GetComponent<ArticleBubbleMarker> ();
         
     }
 
     IEnumerator LoadJSON(OnLoadBatchDelegate onLoadBatchDelegate)
 	{
-		WWW www = new WWW("http://news.example/wp-content/themes/newstheme/jsondata/postsAPI.txt");
+		WWW www = new WWW(DataFactory.ARTICLE_INFO_URL);
         yield return www;
 
         Hashtable json;

@@ -30,8 +30,7 @@ public class BackendForgotPassword : IQuery<bool>
 			Hashtable data = new Hashtable();
 			root.Add ("data", data);
 			data.Add("value", _email);
-			// type 1 matches LoginType.Email.
-			data.Add("type", 1);
+			data.Add("type", (int)Backend.LoginType.Email);
 			
 			return JSON.JsonEncode(root);
 		}

@@ -93,8 +93,8 @@ public class MenuLeaderboard : Menu
         {
             score.showHideDelay = showHideDelay;
             score.transform.localPosition = pos;
-            showHideDelay += 0.2f;
-            pos.y -= 100.0f;
+            showHideDelay += DataFactory.SCORE_SHOW_HIDE_DELAY;
+            pos.y -= DataFactory.SCORE_HEIGHT;
         }
         // Read before base.Start, whose anchors may move the container.
         mScoreContainerMinY = scoresContainer.transform.localPosition.y;
@@ -196,7 +196,7 @@ public class MenuLeaderboard : Menu
             }
             // Scroll range covers the filled rows minus about 370 units of view. With 10 rows max
             // is min + 630; with 3 or fewer it stays at min.
-            mScoreContainerMaxY = Mathf.Max( mScoreContainerMinY, mScoreContainerMinY + (i* 100.0f) - 370.0f );
+            mScoreContainerMaxY = Mathf.Max( mScoreContainerMinY, mScoreContainerMinY + (i* DataFactory.SCORE_HEIGHT) - DataFactory.SCORE_PANEL_HEIGHT );
             // hide left overs
 			for( ; i < scores.Count; ++i )
 			{
@@ -231,7 +231,7 @@ public class MenuLeaderboard : Menu
         if (!mDidDrag)
         {
             // Scroll inertia decays by 0.7 per frame without drag, faster than the camera's.
-            mLastDelta *= 0.7f;
+            mLastDelta *= DataFactory.SCORE_SCROLL_INTERTIA;
         }
         mDidDrag = false;
 

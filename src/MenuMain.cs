@@ -40,7 +40,7 @@ public class MenuMain : Menu
     {
         if (!mDidDrag)
         {
-            mLastDelta *= 0.75f;
+            mLastDelta *= DataFactory.EART_ROTATION_INERTIA;
         }
 
         // Cleared every step. OnDrag has to set it again for the speed to stay at full.

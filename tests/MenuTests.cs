@@ -89,7 +89,7 @@ public class MenuTests
 		try
 		{
 			ArticleBubbleInfo info = new ArticleBubbleInfo(new System.Collections.Hashtable { { "promoheader", "H" }, { "body", "B" }, { "link", "L" }, { "latitude", "55.68" }, { "longitude", "12.57" } }, 1);
-			Assert.Equal(Utils.LLARVector(55.68f, 12.57f, 0, 0.5f), info.LocalPosition);
+			Assert.Equal(Utils.LLARVector(55.68f, 12.57f, 0, DataFactory.EARTH_RADIUS), info.LocalPosition);
 		}
 		finally
 		{
