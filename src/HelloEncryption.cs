@@ -75,9 +75,7 @@ public class HelloEncryption
 
             int bytesRead = cryptoStream.Read(outputBuffer, 0, outputBuffer.Length);
 
-            string output = Encoding.ASCII.GetString(outputBuffer, 0, bytesRead);
-
-            return output;
+            return Encoding.ASCII.GetString(outputBuffer, 0, bytesRead);
         }
         catch (System.Exception)
         {

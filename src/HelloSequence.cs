@@ -210,14 +210,12 @@ public class HelloSequence : MonoBehaviour
 	{
 		// This activates the object as a side effect of measuring it.
 		gameObject.active = true;
-		float recursiveLength = 0;
-		recursiveLength += length;
 		// Children start together once this sequence's own length ends, so the longest one counts.
 		float longestChild = 0;
 		foreach (HelloSequence sequence in childSequences) {
 			longestChild = Mathf.Max (longestChild, sequence.RecursiveLength ());
 		}
-		return recursiveLength + longestChild;
+		return length + longestChild;
 	}
 	
 	/// <summary>

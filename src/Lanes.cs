@@ -24,7 +24,7 @@ public class Lanes : MonoBehaviour {
 	public float this[int x] 
 	{
 		get{
-			return ((float)x / (float)(count-1)) * width - width/2f;
+			return ((float)x / (count-1)) * width - width/2f;
 		}
 	}
 

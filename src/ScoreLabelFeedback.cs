@@ -34,9 +34,9 @@ public class ScoreLabelFeedback : MonoBehaviour {
 		// half-sprung state.
 		Go.killAllTweensWithTarget(ownTransform);
 		
-		// Not clamped above: scores over maxScore go past maxEffect. Example: 525 with the
-		// defaults gives 0.5, so effect 2.25.
-		float percentageEffect = 0.0f + (float)(score-minScore)/(float)(maxScore-minScore);
+		// Lerp clamps, so scores over maxScore give maxEffect. Example: 525 with the defaults
+		// gives 0.5, so effect 2.25.
+		float percentageEffect = 0.0f + (float)(score-minScore)/(maxScore-minScore);
 		float effect = Mathf.Lerp(minEffect, maxEffect, percentageEffect);
 		
 		ownTransform.localEulerAngles = initialEulers + Vector3.forward * Random.Range(-effect*rotationMultiplier, effect*rotationMultiplier);

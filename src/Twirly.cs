@@ -9,9 +9,6 @@ public class Twirly : MonoBehaviour
     {
         Camera cam = Camera.current;
 
-        Matrix4x4 jitterCorrectionM = Matrix4x4.identity;
-        jitterCorrectionM[2, 2] *= -1;
-
         Matrix4x4 MV = cam.worldToCameraMatrix * renderer.localToWorldMatrix;
 
         // The shader reads _MV and its inverse _IMV.

@@ -237,12 +237,6 @@ namespace UnityEngine
 
 		public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; } }
 
-		public float this[int row, int column]
-		{
-			get { return ToArray()[row * 4 + column]; }
-			set { float[] a = ToArray(); a[row * 4 + column] = value; this = FromArray(a); }
-		}
-
 		float[] ToArray()
 		{
 			return new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
