@@ -78,8 +78,7 @@ public class Backend : MonoBehaviour
 
 	public void PerformCached()
 	{
-		// A NullRequest with no callbacks, presumably there to flush the stored queries through
-		// PerformQuery.
+		// A NullRequest with no callbacks: PerformQuery only sends the stored queries.
 		StartCoroutine(_databaseStorage.PerformQuery<bool>(_databaseSettings.RootURL, new NullRequest(), null, null, _databaseSettings.Timeout, false));
 	}
 };

@@ -14,7 +14,7 @@ public class Music : MonoBehaviour
 	private float mDuration;
 	
 	/// <summary>
-	/// A null clip only fades out; the clip already playing carries on as it is.
+	/// A null clip only fades out; the clip already playing, passed again, carries on as it is.
 	/// </summary>
 	public static void Crossfade(AudioClip clip, float duration)
 	{

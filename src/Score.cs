@@ -23,7 +23,7 @@ public class Score : MonoBehaviour
 
     private IEnumerator HideCurrentAndShowNewInfo()
     {
-        // Never started in the code shown; OnHide would refill the labels and show the row again.
+        // Nothing starts this; OnHide would refill the labels and show the row again.
         yield return new WaitForSeconds(showHideDelay);
         showHide.Hide(OnHide);
     }
