@@ -23,22 +23,22 @@ public static partial class Levels
 			GameObject root = new GameObject("Main");
 			Main main = root.AddComponent<Main>();
 			
-			GameObject camera = LangChild(root, "Camera");
+			GameObject camera = Child(root, "Camera");
 			camera.tag = "MainCamera";
 			main.mainCamera = camera.AddComponent<Camera>();
 			main.inputCamera = camera.AddComponent<UICamera>();
 			camera.AddComponent<CameraController>().theCamera = main.inputCamera;
 			
-			GameObject globe = LangChild(root, "Globe");
+			GameObject globe = Child(root, "Globe");
 			main.earthShowHide = globe.AddComponent<UIShowHide>();
-			main.earth = LangChild(globe, "Earth");
+			main.earth = Child(globe, "Earth");
 			main.earth.AddComponent<EarthTextureController>().earthMaterial = new Material(Shader.Find("Earth"));
 			
-			GameObject fade = LangChild(root, "Fade");
+			GameObject fade = Child(root, "Fade");
 			main.fadeOutShowHides = new UIShowHide[] { fade.AddComponent<UIShowHide>() };
-			LangChild(fade, "Black").AddComponent<UISprite>().color = Color.black;
+			Child(fade, "Black").AddComponent<UISprite>().color = Color.black;
 			
-			GameObject fact = LangChild(root, "DidYouKnow");
+			GameObject fact = Child(root, "DidYouKnow");
 			main.labelDidYouKnow = fact.AddComponent<UILabel>();
 			main.labelDidYouKnow.color = Color.white;
 			fact.AddComponent<DidYouKnowLocalizer>().didYouKnowPhrases = new string[]
@@ -47,11 +47,11 @@ public static partial class Levels
 				"did_you_know_5", "did_you_know_6", "did_you_know_7", "did_you_know_8",
 			};
 			
-			main.blocker = LangChild(root, "Blocker").AddComponent<BoxCollider>();
+			main.blocker = Child(root, "Blocker").AddComponent<BoxCollider>();
 			main.blocker.size = new Vector3(2048, 2048, 1);
 			
-			Load load = LangChild(root, "Load").AddComponent<Load>();
-			GameObject spinner = LangChild(load.gameObject, "Spinner");
+			Load load = Child(root, "Load").AddComponent<Load>();
+			GameObject spinner = Child(load.gameObject, "Spinner");
 			load.spinner = spinner.AddComponent<UISprite>();
 			load.spinner.spriteName = "spinner";
 			spinner.AddComponent<LoadSpinner>();
@@ -59,7 +59,7 @@ public static partial class Levels
 			spin.clip = new AnimationClip { name = "spin", length = 1 };
 			spinner.AddComponent<BaseLoadingIndicator>().targetAnimation = spin;
 			spinner.SetActive(false);
-			GameObject background = LangChild(load.gameObject, "Background");
+			GameObject background = Child(load.gameObject, "Background");
 			load.background = background.AddComponent<UISlicedSprite>();
 			background.transform.localScale = new Vector3(1024, 768, 1);
 			// SpriteScaler scales by the aspect: 0.75 keeps the full size on the 4:3 screen.
@@ -68,11 +68,11 @@ public static partial class Levels
 			
 			GameObject bgm = new GameObject("BGM");
 			bgm.AddComponent<BGM>().bgmPrefabs = new GameObject[0];
-			GameObject toggle = LangChild(bgm, "AudioToggle");
+			GameObject toggle = Child(bgm, "AudioToggle");
 			AudioToggle audioToggle = toggle.AddComponent<AudioToggle>();
-			audioToggle.audioActiveGameObject = LangChild(toggle, "On");
+			audioToggle.audioActiveGameObject = Child(toggle, "On");
 			audioToggle.audioActiveGameObject.AddComponent<UISprite>().spriteName = "audio_on";
-			audioToggle.audioInactiveGameObject = LangChild(toggle, "Off");
+			audioToggle.audioInactiveGameObject = Child(toggle, "Off");
 			audioToggle.audioInactiveGameObject.AddComponent<UISprite>().spriteName = "audio_off";
 			toggle.AddComponent<BoxCollider>();
 			HideOnPlatform hide = toggle.AddComponent<HideOnPlatform>();
@@ -84,7 +84,7 @@ public static partial class Levels
 		});
 	}
 	
-	static GameObject LangChild(GameObject parent, string name)
+	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;
@@ -100,12 +100,12 @@ public static partial class Levels
 	
 	static void LangButton(GameObject parent, string name, string text, GameObject target, string functionName)
 	{
-		GameObject button = LangChild(parent, name);
+		GameObject button = Child(parent, name);
 		button.AddComponent<BoxCollider>();
 		button.AddComponent<UIButton>();
 		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
 		message.target = target;
 		message.functionName = functionName;
-		LangChild(button, "Label").AddComponent<UILabel>().text = text;
+		Child(button, "Label").AddComponent<UILabel>().text = text;
 	}
 }

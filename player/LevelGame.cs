@@ -21,9 +21,9 @@ public static partial class Levels
 			game.input.game = game;
 			game.landToSeaTransformDelay = 0.5f;
 			game.seaToLandTransformDelay = 0.5f;
-			game.pool = LangChild(root, "Pool").AddComponent<Pool>();
+			game.pool = Child(root, "Pool").AddComponent<Pool>();
 
-			GameObject world = LangChild(root, "World");
+			GameObject world = Child(root, "World");
 			WorldBuilder builder = game.worldBuilder = world.AddComponent<WorldBuilder>();
 			builder.pool = game.pool;
 			builder.game = game;
@@ -44,31 +44,31 @@ public static partial class Levels
 			builder.startEnvironment = builder.landEnvironments[0];
 			builder.seaEnvironment = GameEnvironment(world, EntityID.Sea, EntityID.None, EntityID.None, EntityID.BoatPickup, new EntityID[0], EntityID.None, new EntityID[0]);
 
-			GameObject player = LangChild(root, "Player");
+			GameObject player = Child(root, "Player");
 			player.AddComponent<Animation>();
 			FollowLane follow = game.followLane = player.AddComponent<FollowLane>();
-			follow.animatedOffset = LangChild(player, "Offset").transform;
+			follow.animatedOffset = Child(player, "Offset").transform;
 			follow.toSeaLevelAnimation = "ToSeaLevel";
 			follow.fromSeaLevelAnimation = "FromSeaLevel";
-			GameObject transformer = LangChild(player, "Transformer");
+			GameObject transformer = Child(player, "Transformer");
 			transformer.AddComponent<Animation>();
 			VehicleTransformer vehicleTransformer = game.vehicleTransformer = transformer.AddComponent<VehicleTransformer>();
-			vehicleTransformer.animatedContainer = LangChild(transformer, "Container").transform;
+			vehicleTransformer.animatedContainer = Child(transformer, "Container").transform;
 			vehicleTransformer.toSeaLevelAnimation = "ToSeaLevel";
 			vehicleTransformer.fromSeaLevelAnimation = "FromSeaLevel";
 
-			game.cameraRig = LangChild(root, "CameraRig").AddComponent<CameraRig>();
-			GameObject camera = LangChild(game.cameraRig.gameObject, "Camera");
+			game.cameraRig = Child(root, "CameraRig").AddComponent<CameraRig>();
+			GameObject camera = Child(game.cameraRig.gameObject, "Camera");
 			camera.tag = "GameCamera";
 			camera.AddComponent<Camera>();
 			camera.transform.localPosition = new Vector3(0, 4, -10);
 
-			GameObject background = LangChild(root, "Background");
+			GameObject background = Child(root, "Background");
 			game.backgroundEffects = background.AddComponent<BackgroundEffects>();
-			game.backgroundEffects.back = LangChild(background, "Back").AddComponent<MeshRenderer>();
-			game.backgroundEffects.front = LangChild(background, "Front").AddComponent<MeshRenderer>();
+			game.backgroundEffects.back = Child(background, "Back").AddComponent<MeshRenderer>();
+			game.backgroundEffects.front = Child(background, "Front").AddComponent<MeshRenderer>();
 
-			game.friendBillboards = LangChild(root, "Billboards").AddComponent<FriendBillboards>();
+			game.friendBillboards = Child(root, "Billboards").AddComponent<FriendBillboards>();
 			game.friendBillboards.pool = game.pool;
 			game.friendBillboards.lanes = game.lanes;
 
@@ -79,10 +79,10 @@ public static partial class Levels
 
 	static void GameHUD(GameObject root, Game game)
 	{
-		GameObject hud = LangChild(root, "HUD");
+		GameObject hud = Child(root, "HUD");
 		HUDManager manager = hud.AddComponent<HUDManager>();
 		manager.panelManager = hud.AddComponent<PanelManager>();
-		manager.panelManager.uiCamera = LangChild(hud, "Camera").AddComponent<UICamera>();
+		manager.panelManager.uiCamera = Child(hud, "Camera").AddComponent<UICamera>();
 
 		GameObject ingame = GamePanel(hud, "Ingame");
 		manager.scoreLabel = GameLabel(ingame, "Score", "000000");
@@ -100,7 +100,7 @@ public static partial class Levels
 		manager.highScoreLabel = GameLabel(summary, "HighScore", "");
 		manager.summaryBadgeHeader = GameLabel(summary, "BadgeHeader", "");
 		manager.summaryBadgeDescription = GameLabel(summary, "BadgeDescription", "");
-		manager.summaryBadgeSprite = LangChild(summary, "Badge").AddComponent<UISprite>();
+		manager.summaryBadgeSprite = Child(summary, "Badge").AddComponent<UISprite>();
 		int[] badgeScores = { 0, 5000, 20000, 50000, 100000 };
 		manager.badgeInfo = new BadgeInfo[badgeScores.Length];
 		for (int i = 0; i < badgeScores.Length; i++)
@@ -116,17 +116,17 @@ public static partial class Levels
 		GameButton(summary, "Twitter", "button_tweet", hud, "DoTwitterShare");
 		manager.twitterButton = summary.transform.FindChild("Twitter").gameObject;
 
-		GameObject progress = LangChild(summary, "Progress");
+		GameObject progress = Child(summary, "Progress");
 		PimpScoreProgress pimp = manager.pimpScoreProgress = progress.AddComponent<PimpScoreProgress>();
-		pimp.slider = LangChild(progress, "Slider").AddComponent<UISlider>();
-		pimp.strip = LangChild(progress, "Strip").AddComponent<UISprite>();
+		pimp.slider = Child(progress, "Slider").AddComponent<UISlider>();
+		pimp.strip = Child(progress, "Strip").AddComponent<UISprite>();
 		pimp.vehicleGraphics = new Transform[EntityIDSubsets.vehicleIDs.Length];
 		for (int i = 0; i < EntityIDSubsets.vehicleIDs.Length; i++)
 		{
-			GameObject graphic = LangChild(progress, "Vehicle" + (i + 1));
+			GameObject graphic = Child(progress, "Vehicle" + (i + 1));
 			GameObject unlocked = GameLabel(graphic, "Unlocked", Globalizer.GetLocalizedPhrase("unlocked_" + EntityIDSubsets.vehicleIDs[i])).gameObject;
 			unlocked.SetActive(false);
-			ActivateObjectsSequence sequence = LangChild(graphic, "Sequence").AddComponent<ActivateObjectsSequence>();
+			ActivateObjectsSequence sequence = Child(graphic, "Sequence").AddComponent<ActivateObjectsSequence>();
 			sequence.objectsToActivate = new GameObject[] { unlocked };
 			sequence.deactivateOnRewind = false;
 			pimp.vehicleGraphics[i] = graphic.transform;
@@ -149,7 +149,7 @@ public static partial class Levels
 			GamePanelOf(tutorial01), GamePanelOf(tutorial02), new Panel { tweenTargets = new GameObject[0] },
 		};
 
-		manager.achievementPanel = LangChild(hud, "Achievement");
+		manager.achievementPanel = Child(hud, "Achievement");
 		manager.achievementLabel = GameLabel(manager.achievementPanel, "Label", "");
 		manager.achievementTweens = new UITweener[] { GameFadeIn(manager.achievementLabel) };
 		manager.achievementPanel.SetActive(false);
@@ -157,7 +157,7 @@ public static partial class Levels
 		manager.bonusLabel = GameLabel(hud, "Bonus", "");
 		manager.bonusFrameTween = GameFadeIn(manager.bonusLabel);
 
-		Blackout blackout = manager.blackout = LangChild(hud, "Blackout").AddComponent<Blackout>();
+		Blackout blackout = manager.blackout = Child(hud, "Blackout").AddComponent<Blackout>();
 		blackout.widget = blackout.gameObject.AddComponent<UISprite>();
 		blackout.widget.color = new Color(0, 0, 0, 0);
 		blackout.widget.enabled = false;
@@ -179,7 +179,7 @@ public static partial class Levels
 
 	static SpawnTemplate GameTemplate(GameObject world, string name, params SpawnContainer[] containers)
 	{
-		SpawnTemplate template = LangChild(world, name).AddComponent<SpawnTemplate>();
+		SpawnTemplate template = Child(world, name).AddComponent<SpawnTemplate>();
 		template.length = 60;
 		template.containers = containers;
 		foreach (SpawnContainer container in containers)
@@ -203,7 +203,7 @@ public static partial class Levels
 
 	static GameObject GamePanel(GameObject hud, string name)
 	{
-		GameObject panel = LangChild(hud, name);
+		GameObject panel = Child(hud, name);
 		panel.SetActive(false);
 		return panel;
 	}
@@ -220,7 +220,7 @@ public static partial class Levels
 
 	static UILabel GameLabel(GameObject parent, string name, string text)
 	{
-		UILabel label = LangChild(parent, name).AddComponent<UILabel>();
+		UILabel label = Child(parent, name).AddComponent<UILabel>();
 		label.text = text;
 		return label;
 	}

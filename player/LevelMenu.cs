@@ -180,7 +180,7 @@ public static partial class Levels
 
 	static GameObject MenuChild(GameObject parent, string name)
 	{
-		return LangChild(parent, name);
+		return Child(parent, name);
 	}
 
 	static T MenuHidden<T>(T widget) where T : UIWidget

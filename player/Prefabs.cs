@@ -50,7 +50,7 @@ public static partial class Levels
 
 	static GameObject Node(string name, GameObject parent, float x, float y, float z)
 	{
-		GameObject go = LangChild(parent, name);
+		GameObject go = Child(parent, name);
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
 	}
