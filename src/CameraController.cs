@@ -105,9 +105,9 @@ public class CameraController : MonoBehaviour
         instance.CheckUnderflow();
     }
 
-    public static void SetFallthroughTo( GameObject thisGameObject )
+    public static void SetFallthroughTo( GameObject target )
     {
-        UICamera.fallThrough = thisGameObject;
+        UICamera.fallThrough = target;
     }
 
     public static void ResetFallthrough()

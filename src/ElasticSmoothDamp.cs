@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// y carries over the last step's movement.
+/// Each step moves pull of the remaining gap to the target, plus carryOver of the last step's movement.
 /// </summary>
 public class ElasticSmoothDamp
 {
-    public float x = 0.04f;
-    public float y = 0.96f;
+    public float pull = 0.04f;
+    public float carryOver = 0.96f;
 
     public float position { get; private set; }
     public float target;
@@ -26,7 +26,7 @@ public class ElasticSmoothDamp
     {
         float oldPosition = this.position;
         // From rest at 0 with target 1, position goes 0.04, then 0.1168.
-        float step = (this.target - oldPosition) * x + (oldPosition - this.previousPosition) * y;
+        float step = (this.target - oldPosition) * pull + (oldPosition - this.previousPosition) * carryOver;
 
         this.position = oldPosition + step;
         this.previousPosition = oldPosition;

@@ -372,7 +372,7 @@ public class HUDManager : MonoBehaviour
                 scorekeeper.currentPoints,
                 null,
                 null,
-                0x01,
+                1,
                 Application.platform.ToString(),
                 BlackBox.CheatDetected() ? 1 : 0, //isCheat
                 Mathf.RoundToInt(game.gameTime),

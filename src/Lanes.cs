@@ -21,10 +21,10 @@ public class Lanes : MonoBehaviour {
 	/// Maps lane index 0..count-1 evenly across the width, centred on zero; width 3, count 3 gives
 	/// -1.5, 0, 1.5. Needs count above 1.
 	/// </summary>
-	public float this[int x] 
+	public float this[int lane] 
 	{
 		get{
-			return ((float)x / (count-1)) * width - width/2f;
+			return ((float)lane / (count-1)) * width - width/2f;
 		}
 	}
 

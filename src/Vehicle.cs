@@ -36,8 +36,8 @@ public class Vehicle : MonoBehaviour
 		
 		this.isTransforming = false;
 		// These feed the smoothing that drives the turn blend weights in LateUpdate.
-		elasticity.x = arbitraryElasticityValueA;
-		elasticity.y = arbitraryElasticityValueB;
+		elasticity.pull = arbitraryElasticityValueA;
+		elasticity.carryOver = arbitraryElasticityValueB;
 		isPimped = false;
 	}
 
