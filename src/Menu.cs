@@ -61,10 +61,7 @@ public class Menu : MonoBehaviour
         mShowHideGroup = GetComponent<UIShowHideGroup>();
         if (mShowHideGroup == null)
         {
-            // AddComponent returns the component, so reading it back again is redundant but
-            // harmless.
-            gameObject.AddComponent<UIShowHideGroup>();
-            mShowHideGroup = GetComponent<UIShowHideGroup>();
+            mShowHideGroup = gameObject.AddComponent<UIShowHideGroup>();
         }
         mShowHideGroup.HideImmediate();
     }
